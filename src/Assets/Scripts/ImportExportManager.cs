@@ -1,0 +1,591 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Xml;
+using System.Xml.Serialization;
+using UnityEngine;
+public class SaveLoad : MonoBehaviour
+{
+        private List<PlayerAction> actionPlayStore;
+        private List<PlayerAction> actionPlayedStore;
+
+        private float animationEnds;
+        private bool importing;
+        private float timeLine;
+
+        private string saveUrl;
+        private string loadUrl;
+
+        private string screenshotUrl;
+
+        private int loadedVersion;
+
+        private int saveVersion = 3;
+
+        public SaveLoad()
+        {
+        }
+
+        private void Start()
+        {
+                if(Application.platform == RuntimePlatform.IPhonePlayer ||
+                   Application.platform == RuntimePlatform.Android)
+                {
+                        saveUrl = "http://www.production.example/sessions/save";
+                        loadUrl = "http://www.production.example/sessions/load";
+                        if(Application.platform == RuntimePlatform.Android)
+                        {
+                                // ANDROID
+#if !UNITY_EDITOR && UNITY_ANDROID
+          AndroidJNI.AttachCurrentThread();
+          AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+          AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+          activity.Call("sendSessionParams");
+#endif
+                        }
+                        else
+                        {
+                                // iOS
+                                Application.ExternalCall("SendSessionParams");
+                                iOSInterface.SendSessionParams();
+                        }
+                }
+                else
+                {
+                        var situr = new Uri(Application.webSecurityHostUrl);
+                        var host  = situr.Host;
+                        if(host == "www.mydomain.com")
+                        {
+                                saveUrl = "http://dev.example/web/save.php";
+                                loadUrl = "http://dev.example/web/load.php";
+                                screenshotUrl =
+                                        "http://dev.example/website/public/static/savescreenshot.php";
+
+                                StartCoroutine(DoLoad(0, string.Empty, string.Empty));
+                        }
+                        else if(host == "dev.example")
+                        {
+                                saveUrl = "http://dev.example/website_dev/public/sessions/save";
+                                loadUrl = "http://dev.example/website_dev/public/sessions/load";
+                                screenshotUrl =
+                                        "http://dev.example/website_dev/public/static/savescreenshot.php";
+                                Application.ExternalCall("SendSessionParams");
+                        }
+                        else if(host == "staging.example")
+                        {
+                                saveUrl = "http://staging.example/sessions/save";
+                                loadUrl = "http://staging.example/sessions/load";
+                                screenshotUrl =
+                                        "http://staging.example/static/savescreenshot.php";
+                                Application.ExternalCall("SendSessionParams");
+                        }
+                        else
+                        {
+                                saveUrl = "http://www.production.example/sessions/save";
+                                loadUrl = "http://www.production.example/sessions/load";
+                                screenshotUrl = "http://www.production.example/static/savescreenshot.php";
+                                Application.ExternalCall("SendSessionParams");
+                        }
+                }
+        }
+
+        private void Update()
+        {
+                if(importing && !ObjectManager.forceTester.testing)
+                {
+                        timeLine += Time.deltaTime;
+                        StartCoroutine(ImportPlay());
+                }
+        }
+
+        private void OnGUI()
+        {
+                if(!importing)
+                {
+                        return;
+                }
+
+                var num  = (Screen.width  - 200) / 2;
+                var num2 = (Screen.height - 200) / 2;
+                GUI.Button(new Rect(num, num2, 200f, 200f), "IMPORTING - PLEASE WAIT");
+        }
+
+        public void ReceiveSessionParams(string sessionId)
+        {
+                if(sessionId.Length <= 0)
+                {
+                        return;
+                }
+
+                StartCoroutine(DoLoad(int.Parse(sessionId), string.Empty, string.Empty));
+        }
+
+        public void ReceiveSessionParamsIos(string sessionIdAndCookie)
+        {
+                // Session Id and cookie
+                if(sessionIdAndCookie.Length <= 0)
+                {
+                        return;
+                }
+
+                Debug.Log("ID and cookie string received");
+                var array = sessionIdAndCookie.Split("|".ToCharArray());
+
+                StartCoroutine(DoLoad(int.Parse(array[0]), array[1], array[2]));
+        }
+
+        public static SaveLoad GetInstance()
+        {
+                return GameObject.FindGameObjectWithTag("SaveLoad").GetComponent<SaveLoad>();
+        }
+
+        public void Save()
+        {
+                Save(false);
+        }
+
+        public string Save(bool backup)
+        {
+                var component                =  GameObject.FindGameObjectWithTag("Pitch").GetComponent<PitchManager>();
+                component.ReturnToInitial();
+                var serilizableContainer     = new SerilizableContainer {SaveVersion = saveVersion};
+                var activeCamera             = ObjectManager.cameraManager.GetActiveCamera();
+                serilizableContainer.PitchType = ObjectManager.pitchManager.pitchType;
+                serilizableContainer.CameraType = ObjectManager.cameraManager.GetActiveType();
+                serilizableContainer.CameraPosition =
+                        activeCamera.transform.position;
+                serilizableContainer.CameraRotation = activeCamera.transform         .rotation;
+                serilizableContainer.Team1Color     = ObjectManager.stripManager   .Team1Color;
+                serilizableContainer.Team1StripType = ObjectManager.stripManager   .Team1Type;
+                serilizableContainer.Team2Color     = ObjectManager.stripManager      .Team2Color;
+                serilizableContainer.Team2StripType = ObjectManager.stripManager       .Team2Type;
+                foreach(var current in component.initilisationObjects)
+                {
+                        var item = SerilizablePitchObject.Create(current);
+                        serilizableContainer.Objects.Add(item);
+                }
+
+                if(component.actionStore.Count > 0)
+                {
+                        foreach(var current2 in component.actionStore)
+                        {
+                                var item2 = SerilizablePlayerAction.Create(current2);
+                                serilizableContainer.Actions.Add(item2);
+                        }
+                }
+
+                serilizableContainer.StoreDrawings();
+                serilizableContainer.StoreTextboxes();
+                var text = Serialize(serilizableContainer);
+                if(!backup)
+                {
+                        StartCoroutine(WriteXml(component.sessionId, text));
+                }
+
+                return text;
+        }
+
+        private IEnumerator DoLoad(int id, string cookieValue, string cookieHash)
+        {
+                Debug.Log("Loading file");
+                var component = GameObject.FindGameObjectWithTag("Pitch").GetComponent<PitchManager>();
+                component.sessionId = id;
+                Debug.Log("Reading xml");
+                var url = string.Format(
+                        "{0}?id={1}&cookie_value={2}&cookie_hash={3}",
+                        loadUrl,
+                        id,
+                        cookieValue,
+                        cookieHash);
+
+                var www = new WWW(url);
+                Debug.Log(string.Format("{0}?id={1}", loadUrl, id));
+                while(!www.isDone)
+                {
+                        yield return null;
+                }
+
+                Debug.Log(www.text);
+                var text = www.text;
+                Debug.Log("Deserializing: " + text);
+                SerilizableContainer serilizableContainer;
+                try
+                {
+                        serilizableContainer = Deserialize(text);
+                }
+                catch(Exception arg)
+                {
+                        Debug.Log(arg);
+                        yield break;
+                }
+
+                loadedVersion = serilizableContainer.SaveVersion;
+                ObjectManager.cameraManager.LoadCamera(
+                        serilizableContainer.CameraType,
+                        serilizableContainer.CameraPosition,
+                        serilizableContainer.CameraRotation);
+
+                ObjectManager.pitchManager.SetPichType(serilizableContainer.PitchType);
+                ObjectManager.stripManager.SetStripColour(true, serilizableContainer.Team1Color);
+                ObjectManager.stripManager.SetStripType(true, serilizableContainer.Team1StripType);
+                ObjectManager.stripManager.SetStripColour(false, serilizableContainer.Team2Color);
+                ObjectManager.stripManager.SetStripType(false, serilizableContainer.Team2StripType);
+                component.initilisationObjects = new List<PitchObjectInitiliser>();
+                component.actionStore          = new List<PlayerAction>();
+                var highestId = 0;
+                foreach(var pitchObject in serilizableContainer.Objects)
+                {
+                        if(pitchObject == null || pitchObject.parentId > 0)
+                        {
+                                continue;
+                        }
+
+                        var pitchObjectInitiliser = pitchObject.GetPoi(component.gameObject);
+                        pitchObjectInitiliser.Generate();
+                        highestId = (pitchObjectInitiliser.id > highestId) ? pitchObjectInitiliser.id : highestId;
+                        component.initilisationObjects.Add(pitchObjectInitiliser);
+                }
+
+                serilizableContainer.ReloadDrawings();
+                serilizableContainer.ReloadTextboxes();
+                StartCoroutine(LoadChildObjects(serilizableContainer, component, highestId));
+        }
+
+        private IEnumerator LoadChildObjects(
+                SerilizableContainer container,
+                PitchManager        component,
+                int                 highestId)
+        {
+                yield return new WaitForSeconds(1f);
+                // second pass: player connectors
+                foreach(var pitchObjectInitiliser in component.initilisationObjects)
+                {
+                        if(pitchObjectInitiliser.playerInfo == null)
+                        {
+                                continue;
+                        }
+
+                        var playerInfo     = pitchObjectInitiliser.playerInfo;
+                        var gameObjectList = GameObject.FindGameObjectsWithTag("Player");
+                        foreach(var gameObj in gameObjectList)
+                        {
+                                var toPlayer               = gameObj.GetComponent<Player>();
+                                var playerConnectorToId    = playerInfo.playerConnectorToId;
+                                if(playerConnectorToId     == toPlayer.id)
+                                {
+                                        pitchObjectInitiliser.clone.GetComponent<Player>()
+                                                .SetPlayerConnector(toPlayer);
+                                }
+                        }
+                }
+
+                /*
+                 * object third pass: parented objects
+                 */
+                foreach(var serilizablePitchObject in container.Objects)
+                {
+                        if(serilizablePitchObject == null || serilizablePitchObject.parentId == 0)
+                        {
+                                continue;
+                        }
+
+                        GameObject parent = null;
+
+                        foreach(PitchObjectInitiliser parentPoi in component.initilisationObjects)
+                        {
+                                if(parentPoi.id != serilizablePitchObject.parentId)
+                                {
+                                        continue;
+                                }
+
+                                parent = parentPoi.clone;
+                        }
+
+                        if(parent == null)
+                        {
+                                Debug.Log(
+                                        string.Format(
+                                                "Couldn't find parent! ({0}",
+                                                serilizablePitchObject.parentId));
+                                continue;
+                        }
+
+                        var pitchObjectInitiliser = serilizablePitchObject.GetPoi(parent);
+                        pitchObjectInitiliser.Generate();
+                        highestId = (pitchObjectInitiliser.id > highestId) ? pitchObjectInitiliser.id : highestId;
+                        component.initilisationObjects.Add(pitchObjectInitiliser);
+                }
+
+                component.idCounter = highestId + 1;
+                StartCoroutine(LoadActions(container, component));
+        }
+
+        private IEnumerator LoadActions(SerilizableContainer container, PitchManager component)
+        {
+                yield return new WaitForSeconds(0.25f);
+                foreach(var serilizablePlayerAction in container.Actions)
+                {
+                        if(serilizablePlayerAction == null)
+                        {
+                                continue;
+                        }
+
+                        // compatibility fix for version 1 pass actions
+                        if(loadedVersion < 2 && serilizablePlayerAction.type == "PlayerActionPass")
+                        {
+                                serilizablePlayerAction.kickInfo.direction = new Vector3(
+                                        serilizablePlayerAction.kickInfo.direction.x,
+                                        0,
+                                        serilizablePlayerAction.kickInfo.direction.z);
+                        }
+
+                        // compatibility fix for pass actions before version 3 (aim at the receiver)
+                        if(loadedVersion < 3 &&
+                           serilizablePlayerAction.type == "PlayerActionPass" &&
+                           serilizablePlayerAction.interceptSpeed == 0)
+                        {
+                                foreach(var item in component.initilisationObjects)
+                                {
+                                        var cloneOject = item.clone.GetComponent<PitchObject>();
+                                        var id         = cloneOject.id;
+                                        if(id != serilizablePlayerAction.receiverId)
+                                        {
+                                                continue;
+                                        }
+
+                                        var            gameObject = item.clone;
+                                        var            position   = gameObject.transform.position;
+                                        var origin     = serilizablePlayerAction.origin;
+
+                                        Vector3        targetVector    = position - origin;
+
+                                        targetVector = targetVector.normalized;
+                                        serilizablePlayerAction.kickInfo.direction =
+                                                new Vector3(
+                                                        targetVector.x,
+                                                        serilizablePlayerAction.kickInfo.direction.y,
+                                                        targetVector.z);
+                                        break;
+                                }
+                        }
+
+                        var action = serilizablePlayerAction.GetAction(
+                                component.initilisationObjects,
+                                container.IsImport);
+
+                        component.actionStore.Add(action);
+                }
+
+                if(container.IsImport)
+                {
+                        StartCoroutine(FinaliseImport(container, component));
+                }
+        }
+
+        private IEnumerator FinaliseImport(SerilizableContainer container, PitchManager component)
+        {
+                yield return new WaitForSeconds(0.25f);
+                actionPlayStore   = new List<PlayerAction>();
+                actionPlayedStore = new List<PlayerAction>();
+                animationEnds     = 0f;
+                foreach(var playerAction in component.actionStore)
+                {
+                        var num = playerAction.start + playerAction.duration;
+                        animationEnds = (num > animationEnds) ? num : animationEnds;
+                        actionPlayStore.Add(playerAction);
+                }
+
+                importing = true;
+        }
+
+        private IEnumerator ImportPlay()
+        {
+                if(actionPlayStore.Count == 0)
+                {
+                        importing = false;
+                }
+
+                int count = 0;
+                while(count < actionPlayStore.Count)
+                {
+                        var playerAction = actionPlayStore[count];
+                        if(playerAction.start > timeLine)
+                        {
+                                count++;
+                                continue;
+                        }
+
+                        Debug.Log(string.Concat(
+                                "Processing action ",
+                                count,
+                                " of ",
+                                actionPlayStore.Count,
+                                " @ ",
+                                playerAction.start,
+                                " - ",
+                                playerAction.GetType()));
+
+                        actionPlayedStore.Add(playerAction);
+                        actionPlayStore.Remove(playerAction);
+                        if(playerAction is PlayerActionPass ||
+                           playerAction is PlayerActionShoot)
+                        {
+                                var playerBallAction         = (PlayerBallAction)playerAction;
+                                var receiverStore            = playerBallAction.receiver;
+                                playerBallAction.receiver = null;
+                                ObjectManager.forceTester.GetKickInfo(
+                                        playerBallAction,
+                                        receiverStore != null,
+                                        playerBallAction.duration);
+
+                                while(ObjectManager.forceTester.testing)
+                                {
+                                        yield return null;
+                                }
+
+                                playerBallAction.receiver = receiverStore;
+                        }
+
+                        playerAction.Go();
+                        count++;
+                }
+        }
+
+        private string UTF8ByteArrayToString(byte[] characters)
+        {
+                UTF8Encoding uTF8Encoding = new UTF8Encoding();
+                string       @string      = uTF8Encoding.GetString(characters);
+                return @string;
+        }
+
+        private byte[] StringToUTF8ByteArray(string pXmlString)
+        {
+                UTF8Encoding uTF8Encoding = new UTF8Encoding();
+                byte[] bytes = uTF8Encoding.GetBytes(pXmlString);
+                return bytes;
+        }
+
+        private string Serialize(SerilizableContainer container)
+        {
+                string result;
+                var memoryStream = new MemoryStream();
+                var serializer = new XmlSerializer(typeof(SerilizableContainer));
+                var xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
+                serializer.Serialize( xmlTextWriter, container);
+                memoryStream = (MemoryStream) xmlTextWriter.BaseStream;
+                result =
+                        UTF8ByteArrayToString(memoryStream.ToArray());
+                return result;
+        }
+
+        private SerilizableContainer Deserialize(string xml)
+        {
+                XmlSerializer serializer = new XmlSerializer(typeof(SerilizableContainer));
+                MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xml));
+                XmlTextReader xmlReader = new XmlTextReader(memoryStream);
+                xmlReader.WhitespaceHandling = WhitespaceHandling.Significant;
+                xmlReader.Normalization = true;
+                xmlReader.XmlResolver = null;
+                return
+                        (SerilizableContainer) serializer.Deserialize(xmlReader);
+        }
+
+        private IEnumerator WriteXml(int id, string xml)
+        {
+                var wWWForm = new WWWForm();
+                wWWForm.AddField("id", id);
+                wWWForm.AddField("xml", xml);
+                Debug.Log("Saving: " + xml);
+                var www     = new WWW(saveUrl, wWWForm);
+                while(!www.isDone)
+                {
+                        yield return null;
+                }
+
+                Debug.Log(www.text);
+                ObjectManager.guiMain.debugWindow = www.text;
+        }
+
+        public IEnumerator SaveScreenshot(Vector2 start, Vector2 end, bool invert, bool print)
+        {
+                ObjectManager.guiMain.statusGuiEnabled = false;
+                if(invert)
+                {
+                        ObjectManager.pitchManager.Invert(true);
+                }
+
+                yield return new WaitForSeconds(0.5f);
+                int width  = Screen.width;
+                int height = Screen.height;
+                var texture2D = new Texture2D(width, height, TextureFormat.RGB24, false);
+                texture2D.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0);
+                texture2D.Apply();
+                byte[] bytes = texture2D.EncodeToPNG();
+                Destroy(texture2D);
+                var wWWForm = new WWWForm();
+                var num  = 0f;
+                var num2 = 0f;
+                var num3 = 0f;
+                var num4 = 0f;
+                if(start.x < end.x)
+                {
+                        num  = start.x;
+                        num3 = end.x;
+                }
+                else
+                {
+                        num3 =   start.x;
+                        num  = end.x;
+                }
+
+                if(start.y < end.y)
+                {
+                        num2 = start.y;
+                        num4 = end.y;
+                }
+                else
+                {
+                        num4 =   start.y;
+                        num2 = end.y;
+                }
+
+                wWWForm.AddBinaryData("image", bytes, "screenshot.png", "image/png");
+                wWWForm.AddField("x1", num .ToString());
+                wWWForm.AddField("y1", num2.ToString());
+                wWWForm.AddField("x2", num3.ToString());
+                wWWForm.AddField("y2", num4.ToString());
+                var www = new WWW(screenshotUrl, wWWForm);
+                ObjectManager.guiMain.debugWindow += "Posted to screenshot\n";
+                while(!www.isDone)
+                {
+                        yield return null;
+                }
+
+                ObjectManager.guiMain.debugWindow += www.text;
+                if(print)
+                {
+                        Application.ExternalCall(
+                                "PrintScreenshot",
+                                new object[]
+                                {
+                                        ObjectManager.pitchManager.sessionId,
+                                        www.text
+                                });
+                }
+                else
+                {
+                        Application.ExternalCall("DownloadScreenshot", new object[]
+                                                  {
+                                                          www.text,
+                                                  });
+                }
+
+                ObjectManager.guiMain.statusGuiEnabled = true;
+                if(invert)
+                {
+                        ObjectManager.pitchManager.Invert(false);
+                }
+        }
+}

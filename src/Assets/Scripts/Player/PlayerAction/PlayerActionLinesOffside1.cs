@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class PlayerActionLinesOffside1 : PlayerAction
+{
+	
+
+	public PlayerActionLinesOffside1 (Player player) : base (player)
+	{
+	}
+	
+	public PlayerActionLinesOffside1 (Player player, RaycastHit hit) : base (player, hit)
+	{
+	}
+
+
+	public override PlayerAction.preferenceType preferences {
+		get {
+			return preferenceType.none;
+		}
+	}
+	
+	public override string title {
+		get {
+			return "Offside";
+		}
+	}
+
+	protected override bool IsAvailable ()
+	{
+		return true;
+	}
+	
+	public override void Go ()
+	{
+		player.RefAction (target, Player.RefAnimationType.Offside1, duration);
+	}
+
+	public override void Save (System.Collections.Generic.List<PlayerAction> actionStore, float startTime)
+	{
+		ObjectManager.pitchManager.DeleteActionsFromPoint (startTime, player);
+		start = startTime;
+		duration = 6.0f;
+		actionStore.Add (this);
+	}
+}

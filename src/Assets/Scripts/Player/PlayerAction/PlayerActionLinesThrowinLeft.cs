@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class PlayerActionLinesThrowinLeft : PlayerAction
+{
+	
+	
+	public PlayerActionLinesThrowinLeft (Player player) : base (player)
+	{
+	}
+	
+	public PlayerActionLinesThrowinLeft (Player player, RaycastHit hit) : base (player, hit)
+	{
+	}
+	
+	
+	public override PlayerAction.preferenceType preferences {
+		get {
+			return preferenceType.none;
+		}
+	}
+	
+	public override string title {
+		get {
+			return "Throwin L";
+		}
+	}
+	
+	protected override bool IsAvailable ()
+	{
+		return true;
+	}
+	
+	public override void Go ()
+	{
+		player.RefAction (target, Player.RefAnimationType.ThrowinLeft, duration);
+	}
+
+	public override void Save (System.Collections.Generic.List<PlayerAction> actionStore, float startTime)
+	{
+		ObjectManager.pitchManager.DeleteActionsFromPoint (startTime, player);
+		start = startTime;
+		duration = 6.0f;
+		actionStore.Add (this);
+	}
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class BallTester_old : MonoBehaviour {
+}
