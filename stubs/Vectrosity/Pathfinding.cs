@@ -1,1 +1,2 @@
-namespace Pathfinding { }
+// Stand-in for the A* Pathfinding plug-in: the scripts only import its namespace, which needs one type to exist
+namespace Pathfinding { internal static class Placeholder { } }

@@ -13,7 +13,7 @@ public class SerilizableContainer
         this.IsImport = false;
 	}
     
-    public bool IsImport { get; private set; }
+    [XmlIgnore] public bool IsImport { get; private set; }
 
 	public List<SerilizablePitchObject> Objects { get; set; }
 

@@ -83,8 +83,8 @@ public partial class GuiMain : MonoBehaviour {
 		// Font size picker
 		
 		int fontSizeLeft = textColorLeft + 85;
-		int fontSize = textAreas[focusedWindow].fontSize;
-		string fontSizeDisplay = fontSize.ToString();
+		int currentFontSize = textAreas[focusedWindow].fontSize;
+		string fontSizeDisplay = currentFontSize.ToString();
 		GUI.Label(new Rect(fontSizeLeft,12,60, 30), "Font size:");
 		
 		tempContent.text = fontSizeDisplay;

@@ -4,50 +4,6 @@ using System;
 
 public partial class GuiMain : MonoBehaviour
 {
-	public enum StateToolMenuSelect
-	{
-		cursor,
-		shape,
-		textbox,
-		cone,
-		ball,
-		stripPlayer,
-		attack,
-		defend,
-		noForcedType,
-		drawLine,
-		freehand,
-		actionHover1,
-		actionHover2,
-		actionHover3,
-		playerAction,
-		movementLine,
-	};
-
-	public enum StateKitSelected
-	{
-		none,
-		selected,
-		colorpicker,
-		personalkit,
-		personalcolor,
-	};
-
-	public enum ConeColourType
-	{
-		orange,
-		purple,
-		yellow,
-		red,
-		green,
-		black,
-		maroon,
-		white,
-		blue,
-		brown,
-		silver,
-	};
-
 	void OnGUI()
 	{
 		if(!statusGuiEnabled)
