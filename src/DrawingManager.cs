@@ -243,22 +243,22 @@ public partial class DrawingManager : MonoBehaviour
     //destorys all drawings
     public void DestoryDrawings()
     {
-        foreach (var line in lines)
+        foreach (var line in lines.ToArray())
         {
             line.Destroy();
         }
         lines = new List<PitchLine>();
-        foreach (var tri in triangles)
+        foreach (var tri in triangles.ToArray())
         {
             tri.Destory();
         }
         triangles = new List<Triangle>();
-        foreach (var cir in circles)
+        foreach (var cir in circles.ToArray())
         {
             cir.Destory();
         }
         circles = new List<Circle>();
-        foreach (var quad in quadrilaterals)
+        foreach (var quad in quadrilaterals.ToArray())
         {
             quad.Destory();
         }

@@ -360,7 +360,7 @@ public partial class GuiMain : MonoBehaviour
 
 			if(statusConeColourSelected)
 			{
-				Rect rectDrawingConeColourMenu = new Rect(335f, 40, 200f, 300f);
+				Rect rectDrawingConeColourMenu = new Rect(335f, 40, 200f, 410f);
 			
 				mouseInGui |= rectDrawingConeColourMenu.Contains(mousePosition);
 
