@@ -59,7 +59,7 @@ public partial class GuiMain : MonoBehaviour
                     if ( GUI.Button ( new Rect ( 50, 0, 32, 32 ), string.Empty, styleToolSubSubSmallButton ) )
                     {
                         statusToolSubMenuSelect = -1;
-                        StartPlacingObject ( GetConePrefab ( 2, coneColor ) );
+                        StartPlacingObject ( GetConePrefab ( 0, coneColor ) );
                     }
                     GUI.DrawTexture ( new Rect ( 50, 0, 32, 32 ), styleToolEquipCones1 );
                     // Medium
@@ -73,7 +73,7 @@ public partial class GuiMain : MonoBehaviour
                     if ( GUI.Button ( new Rect ( 120, 0, 32, 32 ), string.Empty, styleToolSubSubSmallButton ) )
                     {
                         statusToolSubMenuSelect = -1;
-                        StartPlacingObject ( GetConePrefab ( 0, coneColor ) );
+                        StartPlacingObject ( GetConePrefab ( 2, coneColor ) );
                     }
                     GUI.DrawTexture ( new Rect ( 120, 0, 32, 32 ), styleToolEquipCones3 );
                 }
