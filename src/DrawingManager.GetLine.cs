@@ -2,7 +2,7 @@ using UnityEngine;
 
 public partial class DrawingManager : MonoBehaviour
 {
-	//Creates the vectorline for a drawing type: arrows and movement lines end short of their tip to leave room for the arrow head,
+	//Creates the vectorline for a drawing type: arrows and movement lines run to their tip, where DrawArrowHead puts the head's base,
 	//dribble and run lines get their textures, a line that may be curved gets room for its spline
 	public VectorLine GetLine(DrawingType type, Vector3[] points, out bool drawArrow, out Vector3 originalTip, DrawingColor color, bool useTransparancy, bool allowCurving)
 	{
@@ -19,17 +19,7 @@ public partial class DrawingManager : MonoBehaviour
 		Material material = GetMaterial(color, materialType, useTransparancy);
 		float width = (type == DrawingType.touchlineLine || type == DrawingType.movementLine || type == DrawingType.ballMovementLine) ? 2f : 4f;
 
-		Vector3[] linePoints;
-		if (allowCurving) {
-			linePoints = new Vector3[curveSegments * points.Length + 1];
-		} else {
-			linePoints = (Vector3[])points.Clone();
-			if (drawArrow && points.Length > 1) {
-				Vector3 back = points[points.Length - 2] - originalTip;
-				float headLength = Mathf.Min(.5f * Mathf.Sqrt(3), back.magnitude);
-				linePoints[linePoints.Length - 1] = originalTip + back.normalized * headLength;
-			}
-		}
+		Vector3[] linePoints = allowCurving ? new Vector3[curveSegments * points.Length + 1] : (Vector3[])points.Clone();
 		return new VectorLine(type.ToString(), linePoints, material, width, LineType.Continuous);
 	}
 }

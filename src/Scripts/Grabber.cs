@@ -30,7 +30,7 @@ public class Grabber : MonoBehaviour {
             else
             {
                 //update vertice data
-                GetComponent<MeshFilter>().mesh = pitchDrawing.Create();
+                pitchDrawing.GetComponent<MeshFilter>().mesh = pitchDrawing.Create();
             }
             Vector.DestroyLine(ref pitchDrawing.outline);
             pitchDrawing.CreateOutline();

@@ -126,11 +126,12 @@ namespace UnityEngine
 		public static void BeginPass(Event e) { Event.current = e ?? new Event(); pass = new List<GuiControlRecord>(); keyCounts.Clear(); named.Clear(); }
 		public static void BeginBehaviour(string ownerName)
 		{
+			RunWindows();
 			owner = ownerName ?? ""; groups.Clear(); offset = Vector2.zero; clip = everywhere; window = -1; nextName = null;
 			color = backgroundColor = contentColor = Color.white; enabled = true; changed = false; tooltip = ""; GUILayout.Reset();
 		}
-		public static void EndPass() { Controls = pass; pendingText = null; }
-		internal static void Reset() { Controls = new List<GuiControlRecord>(); pass = new List<GuiControlRecord>(); focusKey = null; dragWindow = -1; pendingText = null; Event.current = null; }
+		public static void EndPass() { RunWindows(); Controls = pass; pendingText = null; }
+		internal static void Reset() { Controls = new List<GuiControlRecord>(); pass = new List<GuiControlRecord>(); focusKey = null; dragWindow = -1; windows.Clear(); pendingText = null; Event.current = null; }
 		// ----
 
 		static Event Ev { get { return Event.current ?? (Event.current = new Event()); } }
@@ -268,6 +269,14 @@ namespace UnityEngine
 		public static void BeginGroup(Rect r, GUIStyle s) { BeginGroup(r); }
 		public static void EndGroup() { Pop(); }
 
+		// Like Unity, a window's function runs once the script's OnGUI has returned (GUI.Window answers the rect at once)
+		static readonly List<Action> windows = new List<Action>();
+		static void RunWindows()
+		{
+			Action[] run = windows.ToArray();
+			windows.Clear();
+			foreach (Action w in run) try { w(); } catch (Exception e) { EngineHost.Report(e); }
+		}
 		// Windows are placed in screen space; GUI.DragWindow moves the window while the left button stays held after a press on it.
 		public static Rect Window(int id, Rect r, WindowFunction func, GUIContent c, GUIStyle s)
 		{
@@ -277,12 +286,15 @@ namespace UnityEngine
 				if (Input.GetMouseButton(0) || Input.GetMouseButtonUp(0)) { r.x = e.mousePosition.x - dragGrab.x; r.y = e.mousePosition.y - dragGrab.y; }
 				if (!Input.GetMouseButton(0)) dragWindow = -1;
 			}
-			Frame saved = new Frame { offset = offset, clip = clip };
-			offset = Vector2.zero; clip = everywhere;
-			Record("Window", c, s, "window", r);
-			Push(r, id); windowRect = r;
-			try { func(id); }
-			finally { Pop(); offset = saved.offset; clip = saved.clip; }
+			Rect at = r;
+			windows.Add(() => {
+				Frame saved = new Frame { offset = offset, clip = clip };
+				offset = Vector2.zero; clip = everywhere;
+				Record("Window", c, s, "window", at);
+				Push(at, id); windowRect = at;
+				try { func(id); }
+				finally { Pop(); offset = saved.offset; clip = saved.clip; }
+			});
 			return r;
 		}
 		public static Rect Window(int id, Rect r, WindowFunction func, string text, GUIStyle s) { return Window(id, r, func, C(text), s); }
