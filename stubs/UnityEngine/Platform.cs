@@ -89,11 +89,22 @@ namespace UnityEngine
 		}
 	}
 
-	// Real HTTP through one shared client (it follows the http_proxy setting). The request runs in the background;
-	// isDone and the results wait for it to end, so a run does not depend on how fast the frames go.
+	// Real HTTP through the http_proxy setting as it is at each request (one client per proxy value). The request runs in
+	// the background; isDone and the results wait for it to end, so a run does not depend on how fast the frames go.
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = true, Proxy = HttpClient.DefaultProxy }) { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly Dictionary<string, HttpClient> clients = new Dictionary<string, HttpClient>();
+		static HttpClient Client()
+		{
+			string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY") ?? "";
+			lock (clients)
+			{
+				HttpClient c;
+				if (!clients.TryGetValue(proxy, out c))
+					clients[proxy] = c = new HttpClient(new HttpClientHandler { UseProxy = proxy != "", Proxy = proxy != "" ? new System.Net.WebProxy(proxy) : null }) { Timeout = TimeSpan.FromSeconds(30) };
+				return c;
+			}
+		}
 		readonly Task request;
 		byte[] body = new byte[0];
 		string failure;
@@ -104,6 +115,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			HttpContent content = form == null ? null : form.Content();
+			HttpClient client = Client();
 			request = Task.Run(async () =>
 			{
 				try
