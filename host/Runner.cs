@@ -75,7 +75,11 @@ public class Runner
 			case "pitch": Pitch(F(w[1]), F(w[2]), 0, 1); break;
 			case "rpitch": Pitch(F(w[1]), F(w[2]), 1, 1); break;
 			case "dblpitch": Pitch(F(w[1]), F(w[2]), 0, 2); break;
-			case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4])); break;
+			case "drag": // drag X1 Z1 X2 Z2 on the pitch, or drag LABEL DX DY: a GUI control pulled DX, DY screen pixels (right, down)
+				float x1;
+				if (float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x1)) Drag(x1, F(w[2]), F(w[3]), F(w[4]));
+				else Click(string.Join(" ", w, 1, w.Length - 3), F(w[w.Length - 2]), F(w[w.Length - 1]));
+				break;
 			case "key":
 				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
 				EngineHost.PressKey(key, key == KeyCode.Return || key == KeyCode.KeypadEnter ? '\n' : key < KeyCode.Delete ? (char)key : '\0');
@@ -92,8 +96,8 @@ public class Runner
 		}
 	}
 
-	// A GUI control by text, tooltip, style or texture name (buttons and fields before plain drawings), Nth match
-	void Click(string label)
+	// A GUI control by text, tooltip, style or texture name, Nth match: a button or field of the last pass, else of the next (any control)
+	void Click(string label, float dx = 0, float dy = 0)
 	{
 		List<(string, int)> tries = new List<(string, int)>();
 		int sp = label.LastIndexOf(' '), n;
@@ -108,24 +112,29 @@ public class Runner
 		GuiControlRecord c = null;
 		for (int pass = 0; pass < 2 && c == null; pass++) {
 			if (pass == 1) Frame();
-			foreach ((string, int) t in tries) if ((c = Find(t.Item1, t.Item2)) != null) break;
+			foreach ((string, int) t in tries) if ((c = Find(t.Item1, t.Item2, pass == 0)) != null) break;
 		}
 		if (c == null) throw new ArgumentException("no control " + label);
-		EngineHost.SetMousePosition(new Vector3(c.rect.x + c.rect.width / 2, Screen.height - (c.rect.y + c.rect.height / 2), 0));
+		Vector3 at = new Vector3(c.rect.x + c.rect.width / 2, Screen.height - (c.rect.y + c.rect.height / 2), 0);
+		EngineHost.SetMousePosition(at);
 		Frame();
 		EngineHost.SetMouseButton(0, true);
 		Frame();
+		for (int i = 1; i <= 10 && (dx != 0 || dy != 0); i++) {
+			EngineHost.SetMousePosition(at + new Vector3(dx * i / 10, -dy * i / 10, 0));
+			Frame();
+		}
 		EngineHost.SetMouseButton(0, false);
 		Frame();
 	}
 
-	GuiControlRecord Find(string label, int n)
+	GuiControlRecord Find(string label, int n, bool clickableOnly)
 	{
 		List<GuiControlRecord> found = new List<GuiControlRecord>();
 		foreach (GuiControlRecord c in EngineHost.Controls)
 			if (c.text == label || c.tooltip == label || c.style == label || c.texture == label) found.Add(c);
 		List<GuiControlRecord> active = found.FindAll(c => Array.IndexOf(Clickable, c.kind) >= 0);
-		if (active.Count > 0) found = active;
+		if (active.Count > 0 || clickableOnly) found = active;
 		return n >= 1 && n <= found.Count ? found[n - 1] : null;
 	}
 
@@ -164,13 +173,14 @@ public class Runner
 		Frame();
 	}
 
-	// send OBJECT METHOD [ARG]: a string for a method taking one, else a number when it reads as one
+	// send OBJECT METHOD [ARG]: a string for a method taking one (quotes around it are dropped), else a number when it reads as one
 	void Send(string[] w)
 	{
 		GameObject go = GameObject.Find(w[1]);
 		if (go == null) throw new ArgumentException("no object " + w[1]);
 		if (w.Length < 4) { go.SendMessage(w[2]); Frame(); return; }
 		string text = string.Join(" ", w, 3, w.Length - 3);
+		if (text.Length > 1 && text.StartsWith("\"") && text.EndsWith("\"")) text = text.Substring(1, text.Length - 2);
 		object arg = text;
 		bool takesString = false;
 		foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>()) {
@@ -206,7 +216,12 @@ public class Runner
 		StripManager sm = ObjectManager.stripManager;
 		DrawingManager dm = ObjectManager.drawingManager;
 		CameraManager cm = ObjectManager.cameraManager;
-		s.AppendLine("pitch " + pm.pitchType);
+		List<string> shown = new List<string>();
+		foreach (Transform layout in GameObject.FindGameObjectWithTag("PitchLines").transform)
+			foreach (MeshRenderer r in layout.GetComponentsInChildren<MeshRenderer>()) if (r.enabled && !shown.Contains(layout.name)) shown.Add(layout.name);
+		bool candy = Array.Exists(GameObject.FindGameObjectWithTag("PitchEyeCandy").GetComponentsInChildren<MeshRenderer>(), r => r.enabled);
+		s.AppendLine("pitch " + pm.pitchType + " lines=" + string.Join(",", shown.ToArray()) + " eyecandy=" + (candy ? "on" : "off")
+			+ " linecolour=" + C(GameObject.FindGameObjectWithTag("PitchLines").GetComponentInChildren<MeshRenderer>().material.color));
 		s.AppendLine(string.Format("toggles autoplay={0} numbers={1} names={2} hidegoalsflags={3} balltrails={4} movementlines={5} grid={6} repeat={7} slow={8} record={9} tooltips={10} actionwindow={11} cone={12} edit={13} admin={14} gui={15} fullscreen={16}",
 			pm.autoPlayOnActionCreation, pm.showPlayerNo, pm.showPlayerName, pm.goalsFlags, pm.ballsHighlighted, pm.showMovementLines, pm.grid,
 			pm.repeatPlay, pm.slowMotion, gm.statusRecordMode, Private(gm, "toolTipsEnabled"), gm.showDebugWindow, Private(gm, "coneColor"),
@@ -228,11 +243,14 @@ public class Runner
 				s.Append(string.Format(" player number={0} name=\"{1}\" team={2} type={3} highlight={4} touchline={5} connector={6} strip={7}",
 					p.playerNumber, p.playerName, p.home ? "home" : "away", p.type, p.playerHighlighted, p.touchlineConnected,
 					p.connectorPlayer != null && p.connectorPlayer.toPlayer != null ? p.connectorPlayer.toPlayer.id.ToString() : "-",
-					p.customStrip ? p.customStripColor + "/" + p.customStripType : "team") + " kit=" + Look(body.renderer.materials[0]));
+					p.customStrip ? p.customStripColor + "/" + p.customStripType : "team") + " kit=" + Look(body.renderer.materials[0])
+					+ " text=\"" + c.transform.FindChild("PlayerText").GetComponent<TextMesh>().text + "\"");
+				Renderer card = Array.Find(c.GetComponentsInChildren<Transform>(), t => t.name == "Card").renderer;
+				s.Append(" anim=\"" + c.transform.FindChild("PlayerModel").animation.lastPlayed + "\" card=" + (card.enabled ? C(card.material.color) : "off"));
 			}
 			if (b != null) {
 				Player holder = c.transform.parent != null ? c.transform.parent.GetComponent<Player>() : null;
-				s.Append(" ball holder=" + (holder != null ? holder.id.ToString() : "-"));
+				s.Append(" ball holder=" + (holder != null ? holder.id.ToString() : "-") + " trail=" + c.transform.FindChild("BallModel").GetComponent<TrailRenderer>().enabled);
 			}
 			s.AppendLine();
 		}
@@ -245,14 +263,17 @@ public class Runner
 			PlayerBallAction ba = a as PlayerBallAction;
 			if (ba != null) s.Append(string.Format(" force={0} height={1} speed={2} curve={3} receiver={4}", ba.kickInfo != null ? N(ba.kickInfo.force) : "-",
 				N(ba.height), N(ba.speed), N(ba.curve), ba.receiver != null ? ba.receiver.id.ToString() : "-"));
+			if (ba != null && ba.kickInfo != null) s.Append(string.Format(" kick={0} bounces={1} direction={2}", ba.kickInfo.kickType, ba.kickInfo.expectedBounces, V(ba.kickInfo.direction)));
 			s.AppendLine();
 		}
-		foreach (PitchLine l in dm.lines) s.AppendLine(string.Format("drawing {0} colour={1} arrow={2} points={3}", l.type, l.color, l.arrowHead != null, Points(l.points)));
+		foreach (PitchLine l in dm.lines) s.AppendLine(string.Format("drawing {0} colour={1} arrow={2} points={3} look={4} head={5}", l.type, l.color, l.arrowHead != null, Points(l.points),
+			Look(l.line.material), l.arrowHead != null ? Points(l.arrowHead.vertices) : "-"));
 		foreach (PitchLine l in dm.movementLines) s.AppendLine(string.Format("movementline {0} arrow={1} points={2}", l.type, l.arrowHead != null, Points(l.points)));
 		List<PitchDrawing> shapes = new List<PitchDrawing>();
 		shapes.AddRange(dm.circles.ToArray()); shapes.AddRange(dm.quadrilaterals.ToArray()); shapes.AddRange(dm.triangles.ToArray());
 		foreach (PitchDrawing d in shapes)
-			s.AppendLine(string.Format("drawing {0} colour={1} border={2} fill={3} points={4}", d.GetType().Name, d.color, d.outlineColor, Look(d.renderer.material), Points(d.vertices)));
+			s.AppendLine(string.Format("drawing {0} colour={1} border={2} fill={3} points={4} mesh={5}", d.GetType().Name, d.color, d.outlineColor, Look(d.renderer.material), Points(d.vertices),
+				d is Circle ? "-" : Points(d.GetComponent<MeshFilter>().mesh.vertices)));
 		foreach (TextBoxDetails t in gm.textAreas)
 			s.AppendLine(string.Format("textbox \"{0}\" rect={1},{2},{3},{4} fill={5} font={6} opacity={7} size={8}", t.text.Replace("\n", "\\n"),
 				N(t.rect.x), N(t.rect.y), N(t.rect.width), N(t.rect.height), C(t.windowColor), C(t.textStyle.normal.textColor), N(t.opacity), t.fontSize));

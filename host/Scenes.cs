@@ -179,7 +179,11 @@ public static class Scenes
 		GameObject go = Obj(name, null, "Player");
 		GameObject model = Obj("PlayerModel", go, "PlayerModel");
 		Box(model, new Vector3(0.8f, 1.9f, 0.8f), new Vector3(0, 0.95f, 0));
-		model.AddComponent<Animation>();
+		Animation animation = model.AddComponent<Animation>();
+		// The one-shot clips that "idle" is queued after (signals, kicks, throws): blank placeholders of one second, as the art is missing
+		foreach (string clip in ("ref card,ref direct,ref indirect,lines flag up,lines offside 1 2,lines offside 2,lines offside far 2,lines offside near 2,"
+			+ "lines swap ltor,lines swap rtol,lines throwin left 2,lines throwin right,goal throw,header,pass idle inside,shoot quick,throwin").Split(','))
+			animation.AddClip(new AnimationClip { length = 1f }, clip);
 		GameObject spine = Obj("Bip01 Spine1", Obj("Bip01", model, null, new Vector3(0, 1, 0)), null, new Vector3(0, 0.2f, 0));
 		GameObject hand = Obj("Bip01 R Hand", spine, null, new Vector3(0.35f, 0, 0.1f));
 		Part("Card", hand, null).renderer.enabled = false;
@@ -232,7 +236,7 @@ public static class Scenes
 
 	static GameObject Shape(string name, Mesh mesh)
 	{
-		GameObject go = Obj(name, null, "Shape");
+		GameObject go = Obj(name, null, "Shape", new Vector3(0, 0.01f, 0)); // just above the pitch, as the lines are
 		go.AddComponent<MeshFilter>().mesh = mesh;
 		go.AddComponent<MeshRenderer>().material = plain;
 		go.AddComponent<MeshCollider>().sharedMesh = mesh;
