@@ -28,7 +28,10 @@ public class Runner
 			output.WriteLine("page: {0}({1})", name, string.Join(", ", args ?? new object[0]));
 			if (name == "SendSessionParams" && Session != null) afterFrame.Add(SendSession);
 		};
-		EngineHost.AndroidCall = call => output.WriteLine("android: " + call);
+		EngineHost.AndroidCall = call => {
+			output.WriteLine("android: " + call);
+			if (call.EndsWith(".sendSessionParams()") && Session != null) afterFrame.Add(SendSession);
+		};
 		EngineHost.LoadLevel = name => afterFrame.Add(() => {
 			string log = EngineHost.PlayerLogPath;
 			Scenes.Build(name.ToLowerInvariant());
@@ -47,10 +50,7 @@ public class Runner
 	public void Frame()
 	{
 		EngineHost.Frame();
-		if (!started) {
-			started = true;
-			if (Session != null && Application.platform == RuntimePlatform.Android) afterFrame.Add(SendSession);
-		}
+		started = true;
 		while (afterFrame.Count > 0) {
 			Action a = afterFrame[0];
 			afterFrame.RemoveAt(0);
