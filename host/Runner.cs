@@ -67,7 +67,7 @@ public class Runner
 	{
 		string line = commandLine.Split('#')[0].Trim();
 		if (line.Length == 0) return;
-		if (!started) Frame();
+		if (!started) Frames(0.1f); // the board is drawn and laid out before the user acts
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		string rest = line.Substring(w[0].Length).Trim();
 		switch (w[0]) {
