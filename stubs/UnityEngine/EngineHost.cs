@@ -237,7 +237,7 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
-			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeFlag = src.activeFlag };
+			var go = new GameObject(src.name) { tag = src.tag, activeFlag = src.activeFlag };
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;

@@ -4,22 +4,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-
 	public class RectOffset
 	{
 		public int left, right, top, bottom;
 		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
 		public int horizontal { get { return left + right; } }
 		public int vertical { get { return top + bottom; } }
 	}
 
 	public class GUIStyleState
 	{
-		public Texture2D background;
 		public Color textColor = Color.black;
 	}
 
@@ -30,24 +24,9 @@ namespace UnityEngine
 		public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
 		public RectOffset border = new RectOffset(), padding = new RectOffset(), margin = new RectOffset(), overflow = new RectOffset();
 		public int fontSize;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
-		public bool wordWrap, richText = true, stretchWidth = true, stretchHeight;
+		public bool wordWrap, richText = true, stretchWidth = true;
 		public float fixedWidth, fixedHeight;
-		public Vector2 contentOffset;
 		public GUIStyle() { }
-		public GUIStyle(GUIStyle other)
-		{
-			name = other.name; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap;
-			richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight; fixedWidth = other.fixedWidth;
-			fixedHeight = other.fixedHeight; contentOffset = other.contentOffset;
-			normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active); focused = Copy(other.focused);
-			onNormal = Copy(other.onNormal); onHover = Copy(other.onHover); onActive = Copy(other.onActive); onFocused = Copy(other.onFocused);
-			border = Copy(other.border); padding = Copy(other.padding); margin = Copy(other.margin); overflow = Copy(other.overflow);
-		}
-		static GUIStyleState Copy(GUIStyleState s) { return new GUIStyleState { background = s.background, textColor = s.textColor }; }
-		static RectOffset Copy(RectOffset o) { return new RectOffset(o.left, o.right, o.top, o.bottom); }
-		public static GUIStyle none { get { return new GUIStyle(); } }
 		// Plain text metrics: a character is 0.6 font size wide, a line 1.3 font size high (font size 0 means 12).
 		float CharWidth { get { return (fontSize > 0 ? fontSize : 12) * 0.6f; } }
 		float LineHeight { get { return (fontSize > 0 ? fontSize : 12) * 1.3f; } }
@@ -76,13 +55,7 @@ namespace UnityEngine
 		public Texture image;
 		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
-		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
 		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(Texture image, string tooltip) { this.image = image; this.tooltip = tooltip; }
-		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-		public GUIContent(string text, Texture image, string tooltip) { this.text = text; this.image = image; this.tooltip = tooltip; }
-		public GUIContent(GUIContent src) { text = src.text; tooltip = src.tooltip; image = src.image; }
-		public static GUIContent none { get { return new GUIContent(); } }
 	}
 
 	// One control drawn in a GUI pass; rect in screen coordinates, top-left origin.
@@ -166,11 +139,9 @@ namespace UnityEngine
 			return false;
 		}
 		public static bool Button(Rect r, GUIContent c, GUIStyle s) { Rect sr = ToScreen(r); Record("Button", c, s, "button", sr); return Click(sr); }
-		public static bool Button(Rect r, GUIContent c) { return Button(r, c, null); }
 		public static bool Button(Rect r, string t, GUIStyle s) { return Button(r, C(t), s); }
 		public static bool Button(Rect r, string t) { return Button(r, C(t), null); }
 		public static bool Button(Rect r, Texture t, GUIStyle s) { return Button(r, C(t), s); }
-		public static bool Button(Rect r, Texture t) { return Button(r, C(t), null); }
 
 		public static bool RepeatButton(Rect r, GUIContent c, GUIStyle s)
 		{
@@ -179,10 +150,7 @@ namespace UnityEngine
 			if (Ev.type == EventType.MouseDown || Ev.type == EventType.MouseUp) Ev.Use();
 			return Input.GetMouseButton(0);
 		}
-		public static bool RepeatButton(Rect r, GUIContent c) { return RepeatButton(r, c, null); }
 		public static bool RepeatButton(Rect r, string t, GUIStyle s) { return RepeatButton(r, C(t), s); }
-		public static bool RepeatButton(Rect r, string t) { return RepeatButton(r, C(t), null); }
-		public static bool RepeatButton(Rect r, Texture t, GUIStyle s) { return RepeatButton(r, C(t), s); }
 
 		public static bool Toggle(Rect r, bool value, GUIContent c, GUIStyle s)
 		{
@@ -191,26 +159,13 @@ namespace UnityEngine
 			rec.value = value;
 			return value;
 		}
-		public static bool Toggle(Rect r, bool value, GUIContent c) { return Toggle(r, value, c, null); }
 		public static bool Toggle(Rect r, bool value, string t, GUIStyle s) { return Toggle(r, value, C(t), s); }
-		public static bool Toggle(Rect r, bool value, string t) { return Toggle(r, value, C(t), null); }
-		public static bool Toggle(Rect r, bool value, Texture t, GUIStyle s) { return Toggle(r, value, C(t), s); }
 
 		public static void Label(Rect r, GUIContent c, GUIStyle s) { Record("Label", c, s, "label", ToScreen(r)); }
-		public static void Label(Rect r, GUIContent c) { Label(r, c, null); }
 		public static void Label(Rect r, string t, GUIStyle s) { Label(r, C(t), s); }
 		public static void Label(Rect r, string t) { Label(r, C(t), null); }
-		public static void Label(Rect r, Texture t, GUIStyle s) { Label(r, C(t), s); }
-		public static void Label(Rect r, Texture t) { Label(r, C(t), null); }
-		public static void Box(Rect r, GUIContent c, GUIStyle s) { Record("Box", c, s, "box", ToScreen(r)); }
-		public static void Box(Rect r, string t, GUIStyle s) { Box(r, C(t), s); }
-		public static void Box(Rect r, string t) { Box(r, C(t), null); }
-		public static void Box(Rect r, Texture t) { Box(r, C(t), null); }
 
 		public static void DrawTexture(Rect r, Texture t) { Record("DrawTexture", C(t), null, "", ToScreen(r)); }
-		public static void DrawTexture(Rect r, Texture t, ScaleMode m) { DrawTexture(r, t); }
-		public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alphaBlend) { DrawTexture(r, t); }
-		public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alphaBlend, float aspect) { DrawTexture(r, t); }
 
 		// TextField/TextArea: a click inside focuses it (known by owner, kind, screen rect and order); the host's typed text replaces its text.
 		static string TextControl(string kind, Rect r, string text, int maxLength, GUIStyle s)
@@ -228,16 +183,11 @@ namespace UnityEngine
 			return text ?? "";
 		}
 		public static string TextField(Rect r, string text) { return TextControl("TextField", r, text, -1, null); }
-		public static string TextField(Rect r, string text, int maxLength) { return TextControl("TextField", r, text, maxLength, null); }
-		public static string TextField(Rect r, string text, GUIStyle s) { return TextControl("TextField", r, text, -1, s); }
 		public static string TextField(Rect r, string text, int maxLength, GUIStyle s) { return TextControl("TextField", r, text, maxLength, s); }
 		public static string TextArea(Rect r, string text) { return TextControl("TextArea", r, text, -1, null); }
-		public static string TextArea(Rect r, string text, int maxLength) { return TextControl("TextArea", r, text, maxLength, null); }
 		public static string TextArea(Rect r, string text, GUIStyle s) { return TextControl("TextArea", r, text, -1, s); }
-		public static string TextArea(Rect r, string text, int maxLength, GUIStyle s) { return TextControl("TextArea", r, text, maxLength, s); }
 		public static void SetNextControlName(string name) { nextName = name ?? ""; }
 		public static void FocusControl(string name) { string k; focusKey = name != null && named.TryGetValue(name, out k) ? k : null; }
-		public static string GetNameOfFocusedControl() { foreach (var p in named) if (p.Value == focusKey) return p.Key; return ""; }
 
 		// Sliders: while the mouse is pressed inside, the value follows the mouse (vertical: top is the first bound).
 		static float Slider(string kind, Rect r, float value, float first, float second, GUIStyle s, bool horizontal)
@@ -253,9 +203,7 @@ namespace UnityEngine
 			rec.sliderValue = value; rec.sliderMin = first; rec.sliderMax = second;
 			return value;
 		}
-		public static float HorizontalSlider(Rect r, float value, float leftValue, float rightValue) { return Slider("HorizontalSlider", r, value, leftValue, rightValue, null, true); }
 		public static float HorizontalSlider(Rect r, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb) { return Slider("HorizontalSlider", r, value, leftValue, rightValue, slider, true); }
-		public static float VerticalSlider(Rect r, float value, float topValue, float bottomValue) { return Slider("VerticalSlider", r, value, topValue, bottomValue, null, false); }
 		public static float VerticalSlider(Rect r, float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb) { return Slider("VerticalSlider", r, value, topValue, bottomValue, slider, false); }
 
 		// Groups (and areas and windows) offset and clip their contents.
@@ -266,7 +214,6 @@ namespace UnityEngine
 		}
 		static void Pop() { if (groups.Count == 0) return; Frame f = groups.Pop(); offset = f.offset; clip = f.clip; window = f.window; windowRect = f.windowRect; }
 		public static void BeginGroup(Rect r) { Push(ToScreen(r), window); }
-		public static void BeginGroup(Rect r, GUIStyle s) { BeginGroup(r); }
 		public static void EndGroup() { Pop(); }
 
 		// Like Unity, a window's function runs once the script's OnGUI has returned (GUI.Window answers the rect at once)
@@ -298,7 +245,6 @@ namespace UnityEngine
 			return r;
 		}
 		public static Rect Window(int id, Rect r, WindowFunction func, string text, GUIStyle s) { return Window(id, r, func, C(text), s); }
-		public static Rect Window(int id, Rect r, WindowFunction func, string text) { return Window(id, r, func, C(text), null); }
 		public static void DragWindow() { DragWindow(new Rect(0, 0, 10000, 10000)); }
 		public static void DragWindow(Rect r)
 		{
@@ -351,13 +297,7 @@ namespace UnityEngine
 		}
 		public static void BeginVertical() { Begin(false); }
 		public static void EndVertical() { End(); }
-		public static void BeginHorizontal() { Begin(true); }
-		public static void EndHorizontal() { End(); }
-		public static void Space(float pixels) { if (stack.Count == 0) stack.Push(new Group { width = GUI.GroupWidth }); Group g = stack.Peek(); g.cursor += pixels; }
 		public static bool Button(GUIContent c, GUIStyle s) { return GUI.Button(Next(s, c), c, s); }
 		public static bool Button(string t, GUIStyle s) { return Button(new GUIContent(t ?? ""), s); }
-		public static bool Button(string t) { return Button(new GUIContent(t ?? ""), null); }
-		public static void Label(string t, GUIStyle s) { GUIContent c = new GUIContent(t ?? ""); GUI.Label(Next(s, c), c, s); }
-		public static void Label(string t) { Label(t, null); }
 	}
 }

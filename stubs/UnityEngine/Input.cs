@@ -30,18 +30,15 @@ namespace UnityEngine
 		public static bool GetMouseButton(int b) { return b >= 0 && b < 3 && held[b]; }
 		public static bool GetMouseButtonDown(int b) { return b >= 0 && b < 3 && down[b]; }
 		public static bool GetMouseButtonUp(int b) { return b >= 0 && b < 3 && up[b]; }
-		public static bool GetKey(KeyCode k) { return keysHeld.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return keysUp.Contains(k); }
 		public static bool anyKeyDown { get { return keysDown.Count > 0 || down[0] || down[1] || down[2]; } }
-		public static bool anyKey { get { return keysHeld.Count > 0 || held[0] || held[1] || held[2]; } }
 
 		// The host's door (EngineHost calls these).
 		internal static void SetMousePosition(Vector3 p) { queue.Enqueue(new Feed { kind = 0, pos = p }); }
 		internal static void SetMouseButton(int button, bool isHeld) { queue.Enqueue(new Feed { kind = 1, button = button, held = isHeld }); }
 		internal static void PressKey(KeyCode key, char character) { queue.Enqueue(new Feed { kind = 2, key = key, ch = character }); }
 		internal static void TypeText(string text) { queue.Enqueue(new Feed { kind = 3, text = text ?? "" }); }
-		internal static bool HasPending { get { return queue.Count > 0; } }
 		internal static void Reset()
 		{
 			queue.Clear(); keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); mouse = Vector3.zero; lastChar = '\0';
@@ -79,8 +76,6 @@ namespace UnityEngine
 		public char character;
 		public static Event current;
 		public void Use() { type = EventType.Used; }
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag || type == EventType.MouseMove; } }
-		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
 
 		// The frame's event from the Input state (GUI coordinates: top-left origin).
 		public static Event FromInput()

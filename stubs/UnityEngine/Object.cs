@@ -36,7 +36,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { if (obj) EngineHost.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
@@ -57,9 +56,7 @@ namespace UnityEngine
 		[NonSerialized] internal List<Component> comps = new List<Component>();
 		[NonSerialized] internal bool inScene = true, activeFlag = true;
 		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -68,12 +65,10 @@ namespace UnityEngine
 			comps.Add(t);
 			EngineHost.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name) { foreach (Type c in components) AddComponent(c); }
 
 		internal bool live { get { return inScene && !destroyed; } }
 		public Transform transform { get { return (Transform)comps[0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy { get { return activeFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		// Unity 4: setting active switches only this object
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
@@ -93,7 +88,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { foreach (Component c in comps) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { foreach (Component c in comps) if (c.GetType().Name == type && !c.destroyed) return c; return null; }
 		public Component[] GetComponents(Type type) { return comps.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public T[] GetComponents<T>() where T : Component { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c); }
 		public Component[] GetComponentsInChildren(Type type)
@@ -174,7 +168,6 @@ namespace UnityEngine
 		[NonSerialized] GameObject owner;
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public bool active { get { return owner.active; } set { owner.active = value; } }
 		public Transform transform { get { return owner.transform; } }
 		public Renderer renderer { get { return owner.renderer; } }
@@ -184,14 +177,9 @@ namespace UnityEngine
 		public Animation animation { get { return owner.animation; } }
 		public Collider collider { get { return owner.collider; } }
 		public bool CompareTag(string t) { return owner.tag == t; }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -203,16 +191,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool awoken, started;
 
-		public static void print(object message) { Debug.Log(message); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = EngineHost.FindMethod(GetType(), methodName, value != null ? 1 : 0);
-			var routine = (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null);
-			return EngineHost.StartCoroutine(this, routine, methodName);
-		}
-		public void StopCoroutine(string methodName) { EngineHost.coroutines.ForEach(c => { if (c.owner == this && c.method == methodName) c.done = true; }); }
-		public void StopAllCoroutines() { EngineHost.coroutines.ForEach(c => { if (c.owner == this) c.done = true; }); }
 	}
 }

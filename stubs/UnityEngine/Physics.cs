@@ -102,8 +102,6 @@ namespace UnityEngine
 		bool sleeping;
 		[System.NonSerialized] internal bool touching;
 
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
@@ -112,7 +110,6 @@ namespace UnityEngine
 		}
 		public void Sleep() { sleeping = true; v = angularVelocity = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
 
 		// One fixed step: gravity, drag, motion, then the ground plane y = 0 (bounce, friction, collision messages).
 		internal void Step(float dt)
@@ -171,7 +168,6 @@ namespace UnityEngine
 			if (hit.collider == null) hit = new RaycastHit();
 			return hit.collider != null;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(new Ray(origin, direction), out hit, distance); }
 
 		internal static bool HitTriangle(Ray ray, Vector3 a, Vector3 b, Vector3 c, out float t)
 		{

@@ -49,7 +49,6 @@ namespace UnityEngine
 		static StreamWriter log;
 		static string logPath;
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		// Appends to the player log that the host names.
 		internal static void Write(string line)
@@ -72,7 +71,6 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { files.Add(Tuple.Create(fieldName, contents, fileName, mimeType)); }
-		public byte[] data { get { return Content().ReadAsByteArrayAsync().Result; } }
 		// URL-encoded fields, or multipart when binary data was added (as Unity sends them).
 		internal HttpContent Content()
 		{
@@ -107,7 +105,6 @@ namespace UnityEngine
 		}
 		readonly Task request;
 		byte[] body = new byte[0];
-		string failure;
 		public readonly string url;
 
 		public WWW(string url) : this(url, null) { }
@@ -122,15 +119,13 @@ namespace UnityEngine
 				{
 					HttpResponseMessage r = content == null ? await client.GetAsync(url) : await client.PostAsync(url, content);
 					body = await r.Content.ReadAsByteArrayAsync();
-					if (!r.IsSuccessStatusCode) failure = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
-				catch (Exception e) { failure = e.Message; }
+				catch (Exception) { }
 			});
 		}
 		public bool isDone { get { request.Wait(); return true; } }
 		public byte[] bytes { get { request.Wait(); return body; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public string error { get { request.Wait(); return failure; } }
 	}
 
 	public static class AndroidJNI
@@ -144,7 +139,6 @@ namespace UnityEngine
 		readonly string path;
 		public AndroidJavaObject(string className, params object[] args) { path = className; }
 		public void Call(string methodName, params object[] args) { Send(methodName, args); }
-		public void CallStatic(string methodName, params object[] args) { Send(methodName, args); }
 		public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(path + "." + fieldName) : default(T); }
 		void Send(string methodName, object[] args) { if (EngineHost.AndroidCall != null) EngineHost.AndroidCall(path + "." + methodName + "(" + string.Join(", ", args ?? new object[0]) + ")"); }
 	}

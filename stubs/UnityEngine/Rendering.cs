@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f;
 		public static Camera main { get { return EngineHost.Live<Camera>().Find(c => c.enabled && c.CompareTag("MainCamera")); } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		float tanHalf { get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
@@ -60,8 +60,6 @@ namespace UnityEngine
 		}
 		public void AddClip(AnimationClip clip, string newName) { AddState(newName, clip.length, clip.wrapMode); }
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { return states.Exists(s => s.enabled && s.name == name); }
-		public bool Play(string name) { CrossFade(name); return true; }
 		public void CrossFade(string name) { CrossFade(name, 0.3f); }
 		public void CrossFade(string name, float fadeLength)
 		{
@@ -74,7 +72,6 @@ namespace UnityEngine
 		}
 		public void CrossFadeQueued(string name) { CrossFadeQueued(name, 0.3f); }
 		public void CrossFadeQueued(string name, float fadeLength) { if (!isPlaying) CrossFade(name); else queued.Add(name); }
-		public void Stop() { foreach (AnimationState s in states) s.enabled = false; queued.Clear(); }
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 
 		internal void Tick(float dt)
@@ -121,7 +118,6 @@ namespace UnityEngine
 
 	public class TrailRenderer : Renderer
 	{
-		public float time = 5f;
 	}
 
 	public class Shader : Object
@@ -209,19 +205,15 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public static class Resources
@@ -233,6 +225,5 @@ namespace UnityEngine
 			if (!EngineHost.resources.TryGetValue(path, out o) || !o) EngineHost.resources[path] = o = new Texture2D(1, 1) { name = path };
 			return o;
 		}
-		public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
 	}
 }
