@@ -27,7 +27,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal Func<bool> ready;
 		internal bool done;
@@ -152,7 +151,7 @@ namespace UnityEngine
 			try
 			{
 				object result = m.Invoke(b, args);
-				if (result is IEnumerator) StartCoroutine(b, (IEnumerator)result, m.Name);
+				if (result is IEnumerator) StartCoroutine(b, (IEnumerator)result);
 			}
 			catch (TargetInvocationException e) { Report(e.InnerException); }
 			catch (Exception e) { Report(e); }
@@ -164,9 +163,9 @@ namespace UnityEngine
 			if (Error != null) Error(text);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var c = new Coroutine { owner = owner, method = method };
+			var c = new Coroutine { owner = owner };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Step(c);
@@ -215,7 +214,7 @@ namespace UnityEngine
 	// Instantiate's deep copy and the serialized defaults of new components.
 	static class Cloner
 	{
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original)
 		{
 			GameObject src = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
 			if (src == null)
@@ -227,8 +226,8 @@ namespace UnityEngine
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CopyTree(src, map);
 			root.name = src.name + "(Clone)";
-			root.transform.localPosition = position ?? src.transform.position;
-			root.transform.localRotation = rotation ?? src.transform.rotation;
+			root.transform.localPosition = src.transform.position;
+			root.transform.localRotation = src.transform.rotation;
 			foreach (var pair in new List<KeyValuePair<object, object>>(map))
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map, false);
 			if (root.activeInHierarchy) foreach (MonoBehaviour b in root.GetComponentsInChildren<MonoBehaviour>()) EngineHost.Awake(b);

@@ -254,39 +254,38 @@ namespace UnityEngine
 		}
 	}
 
-	// GUILayout: controls stack top-down inside areas and verticals (left-right inside horizontals); a row is the style's fixed size, else 25 px high and the group's width.
+	// GUILayout: controls stack top-down inside areas and verticals; a row is the style's fixed size, else 25 px high and the group's width.
 	public static class GUILayout
 	{
-		class Group { public float x, y, width, cursor, extent; public bool horizontal, area; }
+		class Group { public float x, y, width, cursor, extent; public bool area; }
 		static readonly Stack<Group> stack = new Stack<Group>();
 		internal static void Reset() { stack.Clear(); }
 
-		static Rect Next(GUIStyle s, GUIContent c)
+		static Rect Next(GUIStyle s)
 		{
 			if (stack.Count == 0) stack.Push(new Group { width = GUI.GroupWidth });
 			Group g = stack.Peek();
-			float w = s != null && s.fixedWidth > 0f ? s.fixedWidth : g.horizontal ? (s ?? new GUIStyle()).CalcSize(c).x : g.width;
+			float w = s != null && s.fixedWidth > 0f ? s.fixedWidth : g.width;
 			float h = s != null && s.fixedHeight > 0f ? s.fixedHeight : 25f;
-			Rect r = g.horizontal ? new Rect(g.x + g.cursor, g.y, w, h) : new Rect(g.x, g.y + g.cursor, w, h);
+			Rect r = new Rect(g.x, g.y + g.cursor, w, h);
 			Advance(g, w, h);
 			return r;
 		}
 		static void Advance(Group g, float w, float h)
 		{
-			if (g.horizontal) { g.cursor += w; g.extent = Mathf.Max(g.extent, h); }
-			else { g.cursor += h; g.extent = Mathf.Max(g.extent, w); }
+			g.cursor += h; g.extent = Mathf.Max(g.extent, w);
 		}
-		static void Begin(bool horizontal)
+		public static void BeginVertical()
 		{
 			if (stack.Count < 2 && (stack.Count == 0 || !stack.Peek().area)) { stack.Clear(); stack.Push(new Group { width = GUI.GroupWidth }); }
 			Group p = stack.Peek();
-			stack.Push(new Group { x = p.horizontal ? p.x + p.cursor : p.x, y = p.horizontal ? p.y : p.y + p.cursor, width = p.width, horizontal = horizontal });
+			stack.Push(new Group { x = p.x, y = p.y + p.cursor, width = p.width });
 		}
-		static void End()
+		public static void EndVertical()
 		{
 			if (stack.Count < 2 || stack.Peek().area) return;
 			Group g = stack.Pop();
-			Advance(stack.Peek(), g.horizontal ? g.cursor : g.extent, g.horizontal ? g.extent : g.cursor);
+			Advance(stack.Peek(), g.extent, g.cursor);
 		}
 		public static void BeginArea(Rect r) { GUI.BeginGroup(r); stack.Push(new Group { width = r.width, area = true }); }
 		public static void EndArea()
@@ -295,9 +294,7 @@ namespace UnityEngine
 			if (stack.Count > 0) stack.Pop();
 			GUI.EndGroup();
 		}
-		public static void BeginVertical() { Begin(false); }
-		public static void EndVertical() { End(); }
-		public static bool Button(GUIContent c, GUIStyle s) { return GUI.Button(Next(s, c), c, s); }
+		public static bool Button(GUIContent c, GUIStyle s) { return GUI.Button(Next(s), c, s); }
 		public static bool Button(string t, GUIStyle s) { return Button(new GUIContent(t ?? ""), s); }
 	}
 }

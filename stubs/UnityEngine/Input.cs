@@ -22,7 +22,7 @@ namespace UnityEngine
 		struct Feed { public int kind, button; public bool held; public Vector3 pos; public KeyCode key; public char ch; public string text; }
 		static readonly Queue<Feed> queue = new Queue<Feed>();
 		static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-		static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		static Vector3 mouse;
 		internal static char lastChar;
 
@@ -41,14 +41,14 @@ namespace UnityEngine
 		internal static void TypeText(string text) { queue.Enqueue(new Feed { kind = 3, text = text ?? "" }); }
 		internal static void Reset()
 		{
-			queue.Clear(); keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); mouse = Vector3.zero; lastChar = '\0';
+			queue.Clear(); keysDown.Clear(); keysUp.Clear(); mouse = Vector3.zero; lastChar = '\0';
 			for (int i = 0; i < 3; i++) held[i] = down[i] = up[i] = false;
 		}
 		// Start of a frame: last frame's key presses are released, then queued feeds are applied up to the first edge.
 		internal static void BeginFrame()
 		{
 			for (int i = 0; i < 3; i++) down[i] = up[i] = false;
-			keysUp.Clear(); keysUp.UnionWith(keysDown); keysHeld.ExceptWith(keysDown); keysDown.Clear(); lastChar = '\0';
+			keysUp.Clear(); keysUp.UnionWith(keysDown); keysDown.Clear(); lastChar = '\0';
 			while (queue.Count > 0)
 			{
 				Feed f = queue.Dequeue();
@@ -58,7 +58,7 @@ namespace UnityEngine
 					if (f.button < 0 || f.button > 2 || held[f.button] == f.held) continue;
 					held[f.button] = f.held; if (f.held) down[f.button] = true; else up[f.button] = true;
 				}
-				else if (f.kind == 2) { keysDown.Add(f.key); keysHeld.Add(f.key); lastChar = f.ch; }
+				else if (f.kind == 2) { keysDown.Add(f.key); lastChar = f.ch; }
 				else GUI.pendingText = f.text;
 				break;
 			}

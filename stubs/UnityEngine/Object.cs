@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) EngineHost.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
+		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
@@ -191,6 +191,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool awoken, started;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 	}
 }
