@@ -33,10 +33,7 @@ public class Runner
 			if (call.EndsWith(".sendSessionParams()") && Session != null) afterFrame.Add(SendSession);
 		};
 		EngineHost.LoadLevel = name => afterFrame.Add(() => {
-			string log = EngineHost.PlayerLogPath;
 			Scenes.Build(name.ToLowerInvariant());
-			Hook();
-			EngineHost.PlayerLogPath = log;
 			started = false;
 		});
 		EngineHost.Error = message => { Errors.Add(message); Console.Error.WriteLine(message); };

@@ -7,14 +7,14 @@ using UnityEngine;
 // The pitch is 60 wide (touchlines at x = +-30) and 100 long (goal lines at z = +-50), as the scripts assume.
 public static class Scenes
 {
-	public static string Current, Src;
+	public static string Current;
 	static Material plain;
 
 	public static void Build(string scene, string src = null)
 	{
 		if (Array.IndexOf(new[] { "editor", "viewer", "phone", "tablet" }, scene) < 0) throw new ArgumentException("no scene " + scene);
 		EngineHost.Reset();
-		Current = scene; Src = src;
+		Current = scene;
 		bool app = scene == "phone" || scene == "tablet";
 		Application.srcValue = src ?? (scene == "viewer" ? "http://www.production.example/player/board.unity3d?view" : "");
 		Application.webSecurityHostUrl = "http://www.production.example/player/";

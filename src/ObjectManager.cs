@@ -10,45 +10,21 @@ public static class ObjectManager
 	static StripManager _stripManager;
 	static GuiMain _guiMain;
 
-	public static PitchManager pitchManager {
-		get {
-			if (_pitchManager == null) _pitchManager = Object.FindObjectOfType(typeof(PitchManager)) as PitchManager;
-			return _pitchManager;
-		}
-	}
+	public static PitchManager pitchManager { get { return Find(ref _pitchManager); } }
 
-	public static DrawingManager drawingManager {
-		get {
-			if (_drawingManager == null) _drawingManager = Object.FindObjectOfType(typeof(DrawingManager)) as DrawingManager;
-			return _drawingManager;
-		}
-	}
+	public static DrawingManager drawingManager { get { return Find(ref _drawingManager); } }
 
-	public static ForceTester forceTester {
-		get {
-			if (_forceTester == null) _forceTester = Object.FindObjectOfType(typeof(ForceTester)) as ForceTester;
-			return _forceTester;
-		}
-	}
+	public static ForceTester forceTester { get { return Find(ref _forceTester); } }
 
-	public static CameraManager cameraManager {
-		get {
-			if (_cameraManager == null) _cameraManager = Object.FindObjectOfType(typeof(CameraManager)) as CameraManager;
-			return _cameraManager;
-		}
-	}
+	public static CameraManager cameraManager { get { return Find(ref _cameraManager); } }
 
-	public static StripManager stripManager {
-		get {
-			if (_stripManager == null) _stripManager = Object.FindObjectOfType(typeof(StripManager)) as StripManager;
-			return _stripManager;
-		}
-	}
+	public static StripManager stripManager { get { return Find(ref _stripManager); } }
 
-	public static GuiMain guiMain {
-		get {
-			if (_guiMain == null) _guiMain = Object.FindObjectOfType(typeof(GuiMain)) as GuiMain;
-			return _guiMain;
-		}
+	public static GuiMain guiMain { get { return Find(ref _guiMain); } }
+
+	static T Find<T>(ref T manager) where T : Object
+	{
+		if (manager == null) manager = Object.FindObjectOfType(typeof(T)) as T;
+		return manager;
 	}
 }

@@ -14,7 +14,7 @@ public class Board
 	{
 		Scenes.Build(scene);
 		Runner = new Runner(Output) { Session = session };
-		Runner.Run("wait 0.1");
+		Runner.Run("wait 0"); // the first command lets the board settle
 	}
 
 	// Runs the commands, checks that no script threw, and answers what `show` prints

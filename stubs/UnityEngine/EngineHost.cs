@@ -116,7 +116,7 @@ namespace UnityEngine
 		static IEnumerable<MonoBehaviour> Behaviours(bool started)
 		{
 			foreach (MonoBehaviour b in Live<MonoBehaviour>())
-				if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy && (b.started || !started)) yield return b;
+				if (b.enabled && (b.started || !started)) yield return b;
 		}
 		static void StartPending()
 		{

@@ -22,7 +22,7 @@ namespace UnityEngine
 		struct Feed { public int kind, button; public bool held; public Vector3 pos; public KeyCode key; public char ch; public string text; }
 		static readonly Queue<Feed> queue = new Queue<Feed>();
 		static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		static Vector3 mouse;
 		internal static char lastChar;
 
@@ -87,8 +87,7 @@ namespace UnityEngine
 				if (Input.GetMouseButtonDown(b)) { e.type = EventType.MouseDown; e.button = b; e.clickCount = 1; return e; }
 				if (Input.GetMouseButtonUp(b)) { e.type = EventType.MouseUp; e.button = b; e.clickCount = 1; return e; }
 			}
-			foreach (KeyCode k in System.Enum.GetValues(typeof(KeyCode)))
-				if (Input.GetKeyDown(k)) { e.type = EventType.KeyDown; e.keyCode = k; e.character = Input.lastChar; return e; }
+			foreach (KeyCode k in Input.keysDown) { e.type = EventType.KeyDown; e.keyCode = k; e.character = Input.lastChar; return e; }
 			return e;
 		}
 	}

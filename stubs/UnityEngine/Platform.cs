@@ -139,7 +139,7 @@ namespace UnityEngine
 		readonly string path;
 		public AndroidJavaObject(string className, params object[] args) { path = className; }
 		public void Call(string methodName, params object[] args) { Send(methodName, args); }
-		public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(path + "." + fieldName) : default(T); }
+		public T GetStatic<T>(string fieldName) { return (T)(object)new AndroidJavaObject(path + "." + fieldName); }
 		void Send(string methodName, object[] args) { if (EngineHost.AndroidCall != null) EngineHost.AndroidCall(path + "." + methodName + "(" + string.Join(", ", args ?? new object[0]) + ")"); }
 	}
 

@@ -57,7 +57,7 @@ public class SerilizablePlayerAction
 		return item;
 	}
 
-	// Rebuilds the action through its (Player) constructor on the loaded objects (an import works its kicks out again as it plays)
+	// Rebuilds the action through its (Player) constructor on the loaded objects
 	public PlayerAction GetAction(List<PitchObjectInitiliser> objects, bool isImport)
 	{
 		Player player = FindObject(objects, playerId).GetComponent<Player>();
