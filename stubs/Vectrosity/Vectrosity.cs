@@ -50,7 +50,6 @@ public static class Vector
 	{
 		int n = splinePoints.Length;
 		int sections = loop ? n : n - 1;
-		if (line.points3 == null || line.points3.Length < segments + 1) line.points3 = new Vector3[segments + 1];
 		for (int i = 0; i <= segments; i++)
 		{
 			float t = (float)i / segments * sections;
