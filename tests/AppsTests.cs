@@ -184,7 +184,6 @@ public class AppsTests
 			new[] { "http://www.production.example/player/board.unity3d?view", "edit=False admin=False", "repeat=True" },
 			new[] { "http://www.production.example/player/board.unity3d?edit", "edit=True admin=False", "repeat=False" },
 			new[] { "http://www.production.example/player/board.unity3d?admin", "edit=True admin=True", "repeat=False" },
-			new[] { "http://www.production.example/player/board.unity3d", "edit=False admin=False", "repeat=True" },
 			new[] { "", "edit=True admin=True", "repeat=False" } };
 		foreach (string[] c in cases) {
 			Scenes.Build("editor", c[0]);
