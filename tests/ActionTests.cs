@@ -117,13 +117,13 @@ public class ActionTests
 		Assert.Equal(2 * t, Position(show, 1).x, 1);
 		show = board.Do("click Step forwards", "wait 0.2");
 		Assert.InRange(Field(Line(show, "timeline"), "time"), 1.1f, 1.15f);
-		show = board.Do("key LeftArrow", "key LeftArrow");
-		Assert.InRange(Field(Line(show, "timeline"), "time"), 0.7f, 0.75f);
-		Assert.InRange(Position(show, 1).x, 1.5f, 2.1f);
+		show = board.Do("key LeftArrow"); // one step back for each of the key's four GUI passes
+		Assert.InRange(Field(Line(show, "timeline"), "time"), 0.3f, 0.35f);
+		Assert.InRange(Position(show, 1).x, 0.6f, 0.9f);
 		show = board.Do("key RightArrow", "wait 0.2");
-		Assert.InRange(Field(Line(show, "timeline"), "time"), 0.75f, 0.85f);
+		Assert.InRange(Field(Line(show, "timeline"), "time"), 0.4f, 0.45f);
 		show = board.Do("click Skip forwards to next action", "wait 1");
-		Assert.Contains("timeline time=5.00", show);
+		Assert.InRange(Field(Line(show, "timeline"), "time"), 5f, 5.05f);
 		Assert.Contains("position=(10.00,0.00,0.00)", Line(show, "object 1 "));
 		show = board.Do("click Rewind to start", "click styleTimelineSlider", "wait 1");
 		Assert.InRange(Field(Line(show, "timeline"), "time"), 2.5f, 2.6f);

@@ -99,11 +99,14 @@ public class AppsTests
 		string show = board.Do("wait 2.2", "click styleTimelineSkipBack", "click styleTimelineStepFwd", "wait 0.5");
 		Assert.Contains("time=0.20 playing=False paused=True", show);
 		Assert.Equal(1f, PlayerX(show), 1);
+		show = board.Do("key RightArrow", "wait 0.5"); // a quarter second for each of the key's four GUI passes
+		Assert.Contains("playing=False paused=True", show);
+		Assert.InRange(Time(show), 1.2f, 1.25f);
+		show = board.Do("key LeftArrow", "wait 0.5"); // a second back leaves under 0.25 s: the start
+		Assert.Contains("timeline time=0.00", show);
 		show = board.Do("click styleTimelineSlider", "wait 1", "click styleTimelinePlaySlow", "click styleTimelineRepeat");
 		Assert.InRange(Time(show), 1f, 1.1f);
 		Assert.Contains("repeat=True slow=True", show);
-		show = board.Do("click styleTimelinePlay", "wait 0.2", "key RightArrow");
-		Assert.Contains("playing=False paused=True", show);
 		show = board.Do("click styleCameraFree", "click styleCameraMoveLeft", "click styleCameraZoomSlider");
 		Assert.Equal("camera Main position=(-0.17,25.00,-65.00) rotation=(21.04,0.00,0.00) fov=50.00", Camera(show));
 		show = board.Do("click styleCamera2", "click styleCameraReset");

@@ -35,8 +35,9 @@ public class DrawingTests
 	public void Job12TextBoxesTakeTextSettingsAndSizeOfTheirOwnThenCloseOrDelete()
 	{
 		Board board = new Board();
-		string show = board.Do(Text, "click Enter text...", "type Press high", "click Select fill colour", "click Red", "click Select transparency", "click Semi",
-			"click Select font colour", "click White", "click Select font size", "click 24", "drag styleTextAreaResizeButton 100 40");
+		// a choice in a drop-down leaves the text box unselected (the frame's later GUI passes see the mouse up outside the menus)
+		string show = board.Do(Text, "click Enter text...", "type Press high", "click Select fill colour", "click Red", "click Press high", "click Select transparency", "click Semi",
+			"click Press high", "click Select font colour", "click White", "click Press high", "click Select font size", "click 24", "click Press high", "drag styleTextAreaResizeButton 100 40");
 		Assert.Contains("textbox \"Press high\" rect=540.00,310.00,292.00,131.50 fill=(1.00,0.00,0.00,0.50) font=(1.00,1.00,1.00,1.00) opacity=0.50 size=24", show);
 		show = board.Do("click Press high", "drag styleTextAreaResizeButton -250 -200", Text, "click Enter text...", "type Second");
 		Assert.Contains("textbox \"Press high\" rect=540.00,310.00,100.00,50.00 fill=(1.00,0.00,0.00,0.50) font=(1.00,1.00,1.00,1.00) opacity=0.50 size=24", show);
@@ -87,12 +88,12 @@ public class DrawingTests
 	public void TextBoxTransparencyKeepsItsFillColourAndAColourKeepsTheTransparency()
 	{
 		Board board = new Board();
-		string show = board.Do(Text, "click Enter text...", "click Select fill colour", "click Blue", "click Select transparency", "click Full");
+		string show = board.Do(Text, "click Enter text...", "click Select fill colour", "click Blue", "click Enter text...", "click Select transparency", "click Full", "click Enter text...");
 		Assert.Contains("fill=(0.00,0.00,1.00,0.00) font=(0.00,0.00,0.00,1.00) opacity=0.00", show);
 		Assert.Contains("Button text=\"Full\" tooltip=\"Select transparency\"", Gui(board));
-		show = board.Do("click Select fill colour", "click Green", "click Select font colour", "click Yellow");
+		show = board.Do("click Enter text...", "click Select fill colour", "click Green", "click Enter text...", "click Select font colour", "click Yellow");
 		Assert.Contains("fill=(0.00,1.00,0.00,0.00) font=(1.00,0.92,0.02,1.00) opacity=0.00", show);
-		show = board.Do("click Select transparency", "click Slight");
+		show = board.Do("click Enter text...", "click Select transparency", "click Slight", "click Enter text...");
 		Assert.Contains("fill=(0.00,1.00,0.00,1.00) font=(1.00,0.92,0.02,1.00) opacity=1.00", show);
 		Assert.Contains("Button text=\"Slight\" tooltip=\"Select transparency\"", Gui(board));
 	}

@@ -54,7 +54,7 @@ public class SaveLoadTests : IDisposable
 			"click Add draw shapes and lines to the pitch", "click Arrow", "pitch -10 20", "dblpitch -20 20",
 			"click Add draw shapes and lines to the pitch", "click Circle", "click Select fill colour", "click Blue", "pitch 20 20", "pitch 25 20",
 			"click Create textboxes to add commentary to your session", "click Enter text...", "type Press high",
-			"click Select fill colour", "click Red", "click Select font colour", "click Yellow",
+			"click Select fill colour", "click Red", "click Press high", "click Select font colour", "click Yellow",
 			"click Change home kit colour", "click styleKitColourRedBtn", "click Static camera 2", "click Pitch Type", "click Two Pitches",
 			"click Start recording actions", "pitch 15 0", "pitch 15 -8", "click Forward", "click 3", "wait 2", "click Stop recording actions" }).Concat(Save).ToArray());
 		Assert.Contains("debug \"Session 7 saved\"", saved);

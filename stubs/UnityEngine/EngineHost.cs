@@ -88,15 +88,12 @@ namespace UnityEngine
 			StartPending();
 			for (physicsTime += Time.deltaTime; physicsTime >= Time.fixedDeltaTime; physicsTime -= Time.fixedDeltaTime)
 				Physics.Step(Time.fixedDeltaTime);
-			GUI.BeginPass(Event.FromInput());
-			foreach (MonoBehaviour b in Behaviours(true))
-			{
-				MethodInfo m = FindMethod(b.GetType(), "OnGUI", 0);
-				if (m == null) continue;
-				GUI.BeginBehaviour(b.GetType().Name);
-				Invoke(b, m, null);
-			}
-			GUI.EndPass();
+			// Unity's OnGUI passes: Layout and the frame's input event, if any, then Layout and Repaint
+			Event input = Event.FromInput();
+			if (input.type != EventType.Repaint) { GuiPass(new Event { type = EventType.Layout, mousePosition = input.mousePosition }); GuiPass(input); }
+			GuiPass(new Event { type = EventType.Layout, mousePosition = input.mousePosition });
+			GuiPass(new Event { mousePosition = input.mousePosition });
+			GUI.pendingText = null;
 			foreach (var d in destroys.ToArray())
 				if (d.Value <= Time.time) { destroys.Remove(d); DestroyNow(d.Key); }
 			Time.frameCount++;
@@ -106,6 +103,18 @@ namespace UnityEngine
 		}
 
 		// ---- engine internals ----
+		static void GuiPass(Event e)
+		{
+			GUI.BeginPass(e);
+			foreach (MonoBehaviour b in Behaviours(true))
+			{
+				MethodInfo m = FindMethod(b.GetType(), "OnGUI", 0);
+				if (m == null) continue;
+				GUI.BeginBehaviour(b.GetType().Name);
+				Invoke(b, m, null);
+			}
+			GUI.EndPass();
+		}
 		internal static List<T> Live<T>() where T : Component
 		{
 			var list = new List<T>();

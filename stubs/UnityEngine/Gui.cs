@@ -86,7 +86,7 @@ namespace UnityEngine
 		static Vector2 offset;
 		static Rect clip = everywhere, windowRect;
 		static int window = -1, dragWindow = -1;
-		static string owner = "", dragOwner, focusKey, nextName;
+		static string owner = "", dragOwner, focusKey, nextName, hot;
 		static Vector2 dragGrab;
 		static List<GuiControlRecord> pass = new List<GuiControlRecord>();
 		static readonly Dictionary<string, int> keyCounts = new Dictionary<string, int>();
@@ -96,14 +96,14 @@ namespace UnityEngine
 
 		// ---- The host's door (the engine's frame loop calls these; scripts don't) ----
 		public static List<GuiControlRecord> Controls = new List<GuiControlRecord>();
-		public static void BeginPass(Event e) { Event.current = e ?? new Event(); pass = new List<GuiControlRecord>(); keyCounts.Clear(); named.Clear(); }
+		public static void BeginPass(Event e) { Event.current = e ?? new Event(); if (Event.current.type == EventType.MouseDown) hot = null; pass = new List<GuiControlRecord>(); keyCounts.Clear(); named.Clear(); }
 		public static void BeginBehaviour(string ownerName)
 		{
 			RunWindows();
 			owner = ownerName ?? ""; groups.Clear(); offset = Vector2.zero; clip = everywhere; window = -1; nextName = null;
 			color = backgroundColor = contentColor = Color.white; enabled = true; changed = false; tooltip = ""; GUILayout.Reset();
 		}
-		public static void EndPass() { RunWindows(); Controls = pass; pendingText = null; }
+		public static void EndPass() { RunWindows(); Controls = pass; }
 		internal static void Reset() { Controls = new List<GuiControlRecord>(); pass = new List<GuiControlRecord>(); focusKey = null; dragWindow = -1; windows.Clear(); pendingText = null; Event.current = null; }
 		// ----
 
@@ -129,13 +129,14 @@ namespace UnityEngine
 			return r;
 		}
 
-		// Button and Toggle take the MouseDown and fire on the MouseUp inside their rect; the first in code order uses the event.
+		// Button and Toggle take the MouseDown and fire on the MouseUp inside their rect, if the MouseDown was theirs; the first in code order uses the event.
 		static bool Click(Rect screen)
 		{
 			Event e = Ev;
 			if (!enabled || !Hover(screen)) return false;
-			if (e.type == EventType.MouseDown) e.Use();
-			else if (e.type == EventType.MouseUp) { e.Use(); changed = true; return true; }
+			string id = owner + "|" + screen;
+			if (e.type == EventType.MouseDown) { hot = id; e.Use(); }
+			else if (e.type == EventType.MouseUp && hot == id) { e.Use(); changed = true; return true; }
 			return false;
 		}
 		public static bool Button(Rect r, GUIContent c, GUIStyle s) { Rect sr = ToScreen(r); Record("Button", c, s, "button", sr); return Click(sr); }
@@ -148,7 +149,7 @@ namespace UnityEngine
 			Rect sr = ToScreen(r); Record("RepeatButton", c, s, "button", sr);
 			if (!enabled || !Hover(sr)) return false;
 			if (Ev.type == EventType.MouseDown || Ev.type == EventType.MouseUp) Ev.Use();
-			return Input.GetMouseButton(0);
+			return Input.GetMouseButton(0) && Ev.type == EventType.Repaint;
 		}
 		public static bool RepeatButton(Rect r, string t, GUIStyle s) { return RepeatButton(r, C(t), s); }
 
@@ -174,7 +175,7 @@ namespace UnityEngine
 			string key = owner + "|" + kind + "|" + sr; int n; keyCounts.TryGetValue(key, out n); keyCounts[key] = n + 1; key += "#" + n;
 			if (nextName != null) named[nextName] = key;
 			if (enabled && Hover(sr) && (e.type == EventType.MouseDown || e.type == EventType.MouseUp)) { focusKey = key; e.Use(); }
-			if (focusKey == key && pendingText != null)
+			if (focusKey == key && pendingText != null && e.type == EventType.KeyDown)
 			{
 				text = pendingText; pendingText = null; changed = true;
 				if (maxLength > 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
@@ -194,7 +195,7 @@ namespace UnityEngine
 		{
 			Rect sr = ToScreen(r); Event e = Ev;
 			GuiControlRecord rec = Record(kind, C(""), s, kind.ToLowerInvariant(), sr);
-			if (enabled && Hover(sr) && (e.type == EventType.MouseDown || (Input.GetMouseButton(0) && e.type != EventType.Used && e.type != EventType.MouseUp)))
+			if (enabled && Hover(sr) && (e.type == EventType.MouseDown || e.type == EventType.MouseDrag))
 			{
 				float t = horizontal ? (e.mousePosition.x - sr.x) / sr.width : (e.mousePosition.y - sr.y) / sr.height;
 				value = first + (second - first) * Mathf.Clamp01(t); changed = true;

@@ -25,6 +25,7 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		static Vector3 mouse;
 		internal static char lastChar;
+		internal static bool moved;
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int b) { return b >= 0 && b < 3 && held[b]; }
@@ -49,6 +50,7 @@ namespace UnityEngine
 		{
 			for (int i = 0; i < 3; i++) down[i] = up[i] = false;
 			keysUp.Clear(); keysUp.UnionWith(keysDown); keysDown.Clear(); lastChar = '\0';
+			Vector3 before = mouse;
 			while (queue.Count > 0)
 			{
 				Feed f = queue.Dequeue();
@@ -62,6 +64,7 @@ namespace UnityEngine
 				else GUI.pendingText = f.text;
 				break;
 			}
+			moved = mouse != before;
 		}
 	}
 
@@ -88,6 +91,9 @@ namespace UnityEngine
 				if (Input.GetMouseButtonUp(b)) { e.type = EventType.MouseUp; e.button = b; e.clickCount = 1; return e; }
 			}
 			foreach (KeyCode k in Input.keysDown) { e.type = EventType.KeyDown; e.keyCode = k; e.character = Input.lastChar; return e; }
+			if (GUI.pendingText != null) e.type = EventType.KeyDown;
+			else if (Input.moved && (Input.GetMouseButton(0) || Input.GetMouseButton(1) || Input.GetMouseButton(2))) e.type = EventType.MouseDrag;
+			else foreach (KeyCode k in Input.keysUp) { e.type = EventType.KeyUp; e.keyCode = k; }
 			return e;
 		}
 	}
