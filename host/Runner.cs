@@ -218,7 +218,7 @@ public class Runner
 			foreach (MeshRenderer r in layout.GetComponentsInChildren<MeshRenderer>()) if (r.enabled && !shown.Contains(layout.name)) shown.Add(layout.name);
 		bool candy = Array.Exists(GameObject.FindGameObjectWithTag("PitchEyeCandy").GetComponentsInChildren<MeshRenderer>(), r => r.enabled);
 		s.AppendLine("pitch " + pm.pitchType + " lines=" + string.Join(",", shown.ToArray()) + " eyecandy=" + (candy ? "on" : "off")
-			+ " linecolour=" + C(GameObject.FindGameObjectWithTag("PitchLines").GetComponentInChildren<MeshRenderer>().material.color));
+			+ " linecolour=" + C(GameObject.FindGameObjectWithTag("PitchLines").GetComponentInChildren<MeshRenderer>().sharedMaterial.color));
 		s.AppendLine(string.Format("toggles autoplay={0} numbers={1} names={2} hidegoalsflags={3} balltrails={4} movementlines={5} grid={6} repeat={7} slow={8} record={9} tooltips={10} actionwindow={11} cone={12} edit={13} admin={14} gui={15} fullscreen={16}",
 			pm.autoPlayOnActionCreation, pm.showPlayerNo, pm.showPlayerName, pm.goalsFlags, pm.ballsHighlighted, pm.showMovementLines, pm.grid,
 			pm.repeatPlay, pm.slowMotion, gm.statusRecordMode, Private(gm, "toolTipsEnabled"), gm.showDebugWindow, Private(gm, "coneColor"),
@@ -240,10 +240,10 @@ public class Runner
 				s.Append(string.Format(" player number={0} name=\"{1}\" team={2} type={3} highlight={4} touchline={5} connector={6} strip={7}",
 					p.playerNumber, p.playerName, p.home ? "home" : "away", p.type, p.playerHighlighted, p.touchlineConnected,
 					p.connectorPlayer != null && p.connectorPlayer.toPlayer != null ? p.connectorPlayer.toPlayer.id.ToString() : "-",
-					p.customStrip ? p.customStripColor + "/" + p.customStripType : "team") + " kit=" + Look(body.renderer.materials[0])
+					p.customStrip ? p.customStripColor + "/" + p.customStripType : "team") + " kit=" + Look(body.renderer.sharedMaterial)
 					+ " text=\"" + c.transform.FindChild("PlayerText").GetComponent<TextMesh>().text + "\"");
 				Renderer card = Array.Find(c.GetComponentsInChildren<Transform>(), t => t.name == "Card").renderer;
-				s.Append(" anim=\"" + c.transform.FindChild("PlayerModel").animation.lastPlayed + "\" card=" + (card.enabled ? C(card.material.color) : "off"));
+				s.Append(" anim=\"" + c.transform.FindChild("PlayerModel").animation.lastPlayed + "\" card=" + (card.enabled ? C(card.sharedMaterial.color) : "off"));
 			}
 			if (b != null) {
 				Player holder = c.transform.parent != null ? c.transform.parent.GetComponent<Player>() : null;
@@ -269,7 +269,7 @@ public class Runner
 		List<PitchDrawing> shapes = new List<PitchDrawing>();
 		shapes.AddRange(dm.circles.ToArray()); shapes.AddRange(dm.quadrilaterals.ToArray()); shapes.AddRange(dm.triangles.ToArray());
 		foreach (PitchDrawing d in shapes)
-			s.AppendLine(string.Format("drawing {0} colour={1} border={2} fill={3} points={4} mesh={5}", d.GetType().Name, d.color, d.outlineColor, Look(d.renderer.material), Points(d.vertices),
+			s.AppendLine(string.Format("drawing {0} colour={1} border={2} fill={3} points={4} mesh={5}", d.GetType().Name, d.color, d.outlineColor, Look(d.renderer.sharedMaterial), Points(d.vertices),
 				d is Circle ? "-" : Points(d.GetComponent<MeshFilter>().mesh.vertices)));
 		foreach (TextBoxDetails t in gm.textAreas)
 			s.AppendLine(string.Format("textbox \"{0}\" rect={1},{2},{3},{4} fill={5} font={6} opacity={7} size={8}", t.text.Replace("\n", "\\n"),

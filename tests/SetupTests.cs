@@ -19,8 +19,9 @@ public class SetupTests
 	public void KitBarAndPlayerKitsSetStripTextures()
 	{
 		Board board = BoardWith(HomePlayerAt00);
-		string show = board.Do("click Change home kit style", "click styleKitHoopsSelect", "click Change home kit colour", "click styleKitColourRedBtn",
-			"click Change away kit colour", "click styleKitColourBlueBtn", "click Change away kit style", "click styleKitPlainSelect",
+		string show = board.Do("click Change home kit style", "click styleKitHoopsSelect", "click Change home kit colour", "click styleKitColourRedBtn");
+		Assert.Contains("strip=team kit=kits/footballer1/kit6/kit6_hoop", show);
+		show = board.Do("click Change away kit colour", "click styleKitColourBlueBtn", "click Change away kit style", "click styleKitPlainSelect",
 			"click Add players and officials to the pitch", "click Add Referee", "click styleToolSubSubNoBg", "pitch 10 0", "key Return",
 			"click Select and control items and players on the pitch", "pitch 0 0", "click Set player kit colour", "click styleKitColourGreenBtn",
 			"click Set player kit type", "click styleKitStripesSelect", "pitch 10 0", "click Set official kit colour", "click styleRefColourYellowBtn");
