@@ -265,7 +265,7 @@ public class Runner
 		}
 		foreach (PitchLine l in dm.lines) s.AppendLine(string.Format("drawing {0} colour={1} arrow={2} points={3} look={4} head={5}", l.type, l.color, l.arrowHead != null, Points(l.points),
 			Look(l.line.material), l.arrowHead != null ? Points(l.arrowHead.vertices) : "-"));
-		foreach (PitchLine l in dm.movementLines) s.AppendLine(string.Format("movementline {0} arrow={1} points={2}", l.type, l.arrowHead != null, Points(l.points)));
+		foreach (PitchLine l in dm.movementLines) s.AppendLine(string.Format("movementline {0} arrow={1} points={2} look={3}", l.type, l.arrowHead != null, Points(l.points), Look(l.line.material)));
 		List<PitchDrawing> shapes = new List<PitchDrawing>();
 		shapes.AddRange(dm.circles.ToArray()); shapes.AddRange(dm.quadrilaterals.ToArray()); shapes.AddRange(dm.triangles.ToArray());
 		foreach (PitchDrawing d in shapes)

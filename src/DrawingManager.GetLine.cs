@@ -16,8 +16,10 @@ public partial class DrawingManager : MonoBehaviour
 		} else if (type == DrawingType.runArrow || type == DrawingType.runLine) {
 			materialType = DrawingMaterialType.dashed;
 		}
-		Material material = GetMaterial(color, materialType, useTransparancy);
-		float width = (type == DrawingType.touchlineLine || type == DrawingType.movementLine || type == DrawingType.ballMovementLine) ? 2f : 4f;
+		//movement lines are white, as CreateLines records them
+		bool movement = type == DrawingType.movementLine || type == DrawingType.ballMovementLine;
+		Material material = GetMaterial(movement ? DrawingColor.White : color, materialType, useTransparancy);
+		float width = (type == DrawingType.touchlineLine || movement) ? 2f : 4f;
 
 		Vector3[] linePoints = allowCurving ? new Vector3[curveSegments * points.Length + 1] : (Vector3[])points.Clone();
 		return new VectorLine(type.ToString(), linePoints, material, width, LineType.Continuous);

@@ -149,6 +149,8 @@ public class ActionTests
 		Assert.Contains("movementline ballMovementLine arrow=True points=(0.00,0.01,0.00)", show);
 		show = board.Do("pitch 20 10", "click Dribble", "click 2");
 		Assert.Contains("movementline movementLine arrow=True points=(15.00,0.01,5.00)", show);
+		Assert.EndsWith("look=(1.00,1.00,1.00,1.00)", Line(show, "movementline movementLine")); // white like its head, whatever the drawing colour
+		Assert.EndsWith("look=(1.00,1.00,1.00,1.00)", Line(show, "movementline ballMovementLine"));
 		Assert.Contains("ballMovementLine", show);
 		show = board.Do("click Show and hide movement lines");
 		Assert.DoesNotContain("movementline ", show);
