@@ -141,6 +141,19 @@ public class ActionTests
 	}
 
 	[Fact]
+	public void ActionsDueInTheSameFrameAllRunWhenASkipPausesThere()
+	{
+		Board board = Players("Add Player Style 1", false, "0 0", "0 10", "0 20");
+		board.Do("pitch 10 0", "click Forward", "click 1", "click Rewind to start", "pitch 0 0", "key Return",
+			"click Setup", "click Auto play", "click Setup", "click Step forwards", "wait 0.3", "click Step forwards", "wait 0.3",
+			"pitch 0 10", "pitch 10 10", "click Forward", "click 1", "pitch 0 10", "key Return", "pitch 0 20", "pitch 10 20", "click Forward", "click 1");
+		string show = board.Do("click Rewind to start", "click Skip forwards to next action", "wait 0.5", "click Play", "wait 6");
+		Assert.Equal(Field(Line(show, "action 1 "), "start"), Field(Line(show, "action 2 "), "start"));
+		Assert.Contains("position=(10.00,0.00,10.00)", Line(show, "object 2 "));
+		Assert.Contains("position=(10.00,0.00,20.00)", Line(show, "object 3 "));
+	}
+
+	[Fact]
 	public void Job10ShowsALinePerActionHidesThemAndRedrawsOnChange()
 	{
 		Board board = Players("Add Player Style 1", true, "0 0", "15 5");

@@ -162,4 +162,20 @@ public class PitchObjectTests
 		show = board.Do("click Play", "wait 1.6");
 		Assert.Contains("object 2 Ball(Clone) position=(0.00,0.10,6.20)", show);
 	}
+
+	[Fact]
+	public void UndoOfADeletedPasserReturnsTheReceiversActionsThatFollowedThePass()
+	{
+		Board board = new Board();
+		board.Do(Place(Players, "Add Player Style 1", "Team 1", "0 0", "15 5"));
+		board.Do(Place("click Add and manage balls", "Add Ball", null, "0 0"));
+		board.Do("click Start recording actions", "pitch 0 0", "pitch 15 5", "click Pass", "click styleActionGoButton", "wait 8", "key Return",
+			"pitch 15 5", "pitch 20 10", "click Dribble", "click 2", "wait 4", "click Stop recording actions");
+		Assert.DoesNotContain("action ", board.Do("click Rewind to start", "rpitch 0 0", "click Delete", "wait 0.1"));
+		string show = board.Do("click Edit", "click Undo", "wait 0.1");
+		Assert.Contains("action 1 player=2 PlayerActionDribble", show);
+		show = board.Do("click Play", "wait 8");
+		Assert.Contains("object 2 Player1(Clone) position=(20.00,0.00,10.00)", show);
+		Assert.Contains("ball holder=2", show);
+	}
 }

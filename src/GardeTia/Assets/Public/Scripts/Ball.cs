@@ -125,6 +125,7 @@ public class Ball : PitchObject {
         timer = 0;
         lastVelocity = new Vector3(0, 0, 0);
         inert = true;
+        highestPoint = 0;
         rigidbody.isKinematic = true;
 
         transform.FindChild("BallModel").localPosition = new Vector3(0, 0, 0);
@@ -184,6 +185,7 @@ public class Ball : PitchObject {
 		inert = false;
 		notInert = true;
 		timer = 0;
+		bounces = new List<float>();
 		curve = kickInfo.curve;
 		
 		rigidbody.isKinematic = false;

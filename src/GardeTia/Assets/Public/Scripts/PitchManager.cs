@@ -215,6 +215,7 @@ public class PitchManager : MonoBehaviour {
                 var action = actionPlayStore[i];
                 if (action.start <= timeLine) {
                     actionPlayStore.Remove(action);
+                    i--;
                     action.Go();
                 }
             }
@@ -573,8 +574,8 @@ public class PitchManager : MonoBehaviour {
 
             if (lastObject.actions != null) {
                 foreach (var action in lastObject.actions) {
-                    action.player = lastObject.pitchObject.clone.GetComponent<Player>();
-                    if (lastObject.ballObject != null) {
+                    if (action.player == null) action.player = lastObject.pitchObject.clone.GetComponent<Player>();
+                    if (lastObject.ballObject != null && action.ball == null) {
                         action.ball = lastObject.ballObject.clone;
                     }
                     actionStore.Add(action);
@@ -669,11 +670,12 @@ public class PitchManager : MonoBehaviour {
         }
 
         //Check for chain of pass reations and delete too!
+        List<PlayerAction> chainedActions = new List<PlayerAction>();
         foreach (PlayerAction action in removeActions) {
             //Check pass actions
             if (action is PlayerActionPass) {
                 PlayerActionPass pass = (PlayerActionPass)action;
-                DeleteActionsFromPoint(pass.start, pass.receiver);
+                chainedActions.AddRange(DeleteActionsFromPoint(pass.start, pass.receiver));
             }
             else if (action is PlayerBallAction) {
                 List<PlayerAction> movementActionsToRemove = new List<PlayerAction>();
@@ -685,10 +687,11 @@ public class PitchManager : MonoBehaviour {
                 }
 
                 foreach (PlayerAction moveAction in movementActionsToRemove) {
-                    DeleteActionsFromPoint(moveAction.start, moveAction.player);
+                    chainedActions.AddRange(DeleteActionsFromPoint(moveAction.start, moveAction.player));
                 }
             }
         }
+        removeActions.AddRange(chainedActions);
 
         ResetMovementLines();
 
