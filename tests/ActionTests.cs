@@ -117,11 +117,11 @@ public class ActionTests
 		Assert.Equal(2 * t, Position(show, 1).x, 1);
 		show = board.Do("click Step forwards", "wait 0.2");
 		Assert.InRange(Field(Line(show, "timeline"), "time"), 1.1f, 1.15f);
-		show = board.Do("key LeftArrow"); // one step back for each of the key's four GUI passes
-		Assert.InRange(Field(Line(show, "timeline"), "time"), 0.3f, 0.35f);
-		Assert.InRange(Position(show, 1).x, 0.6f, 0.9f);
+		show = board.Do("key LeftArrow"); // one step back for the key's release
+		Assert.InRange(Field(Line(show, "timeline"), "time"), 0.9f, 0.95f);
+		Assert.InRange(Position(show, 1).x, 1.6f, 2f);
 		show = board.Do("key RightArrow", "wait 0.2");
-		Assert.InRange(Field(Line(show, "timeline"), "time"), 0.4f, 0.45f);
+		Assert.InRange(Field(Line(show, "timeline"), "time"), 1f, 1.05f);
 		show = board.Do("click Skip forwards to next action", "wait 1");
 		Assert.InRange(Field(Line(show, "timeline"), "time"), 5f, 5.05f);
 		Assert.Contains("position=(10.00,0.00,0.00)", Line(show, "object 1 "));

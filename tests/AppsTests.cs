@@ -63,6 +63,7 @@ public class AppsTests
 		show = board.Do("click styleFullScreen", "click Free camera");
 		Assert.Contains("fullscreen=True", show);
 		Assert.Contains("camera Main", show);
+		Assert.Contains("fullscreen=False", board.Do("click styleFullScreenExit"));
 		board.Do("click stylePrintInverted", "wait 0.6");
 		Assert.Contains(EngineHost.Controls, c => c.text == "Click to select the area you wish to screenshot");
 	}

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -125,5 +128,34 @@ public class SaveLoadTests : IDisposable
 		string show = new Board("phone").Do("send SaveLoad ReceiveSessionParamsIos \"5|cookie|hash\"", "wait 1.5");
 		Assert.Contains("ball holder=1", show);
 		Assert.Contains("object 2 Player1(Clone) position=(15.00,0.00,0.00)", show);
+	}
+
+	[Fact]
+	public void IosLoadSendsTheCookieInTheRequestBodyNotTheUrl()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		Environment.SetEnvironmentVariable("http_proxy", "http://" + listener.LocalEndpoint);
+		var request = System.Threading.Tasks.Task.Run(() =>
+		{
+			using (TcpClient client = listener.AcceptTcpClient())
+			{
+				NetworkStream net = client.GetStream();
+				string text = "";
+				byte[] buffer = new byte[65536];
+				int n;
+				while (!text.Contains("\r\n\r\n") && (n = net.Read(buffer, 0, buffer.Length)) > 0) text += Encoding.ASCII.GetString(buffer, 0, n);
+				Match length = Regex.Match(text, "Content-Length: (\\d+)");
+				while (length.Success && text.Length - text.IndexOf("\r\n\r\n") - 4 < int.Parse(length.Groups[1].Value) && (n = net.Read(buffer, 0, buffer.Length)) > 0)
+					text += Encoding.ASCII.GetString(buffer, 0, n);
+				net.Write(Encoding.ASCII.GetBytes("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\n\r\n"));
+				return text;
+			}
+		});
+		new Board("phone").Do("send SaveLoad ReceiveSessionParamsIos \"5|cookie|hash\"", "wait 0.5");
+		Assert.True(request.Wait(5000));
+		listener.Stop();
+		Assert.StartsWith("POST http://www.production.example/sessions/load?id=5 HTTP", request.Result);
+		Assert.Contains("cookie_value=cookie&cookie_hash=hash", request.Result);
 	}
 }

@@ -66,6 +66,7 @@ public class SetupTests
 		board.Do("click Hide camera controls", "wait 0.05");
 		Assert.Contains(EngineHost.Controls, c => c.tooltip == "Show camera controls");
 		Assert.Contains("fullscreen=True", board.Do("click styleMenuBarFullScreen"));
+		Assert.Contains("fullscreen=False", board.Do("click styleMenuBarFullScreenExit"));
 	}
 
 	[Fact]

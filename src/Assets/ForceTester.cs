@@ -270,7 +270,7 @@ public class ForceTester : MonoBehaviour {
 				while (ballIndex < (balls.Count - 1) && balls[ballIndex].transform.position.y < 1.8) { Debug.Log (string.Format("Ball Height {0}", balls[ballIndex].transform.position.y)); ballIndex++; }
 				
 				//step back one ball if it went above the height limit
-				if (balls[ballIndex].transform.position.y > 1.8) { ballIndex--; }
+				if (ballIndex > 0 && balls[ballIndex].transform.position.y > 1.8) { ballIndex--; }
 				
 				Debug.Log("Using ball height at index: " + ballIndex);
 				float ballHeight = balls[ballIndex].transform.position.y;

@@ -24,12 +24,14 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal Func<bool> ready;
-		internal bool done;
+		internal bool done, endOfFrame;
 	}
 
 	public static class EngineHost
@@ -94,6 +96,8 @@ namespace UnityEngine
 			GuiPass(new Event { type = EventType.Layout, mousePosition = input.mousePosition });
 			GuiPass(new Event { mousePosition = input.mousePosition });
 			GUI.pendingText = null;
+			foreach (Coroutine c in coroutines.ToArray())
+				if (c.endOfFrame && !c.done) Step(c); // WaitForEndOfFrame: after the frame's GUI
 			foreach (var d in destroys.ToArray())
 				if (d.Value <= Time.time) { destroys.Remove(d); DestroyNow(d.Key); }
 			Time.frameCount++;
@@ -184,6 +188,7 @@ namespace UnityEngine
 		static void Step(Coroutine c)
 		{
 			c.ready = null;
+			c.endOfFrame = false;
 			while (c.stack.Count > 0 && !c.done)
 			{
 				IEnumerator e = c.stack.Peek();
@@ -196,6 +201,7 @@ namespace UnityEngine
 				if (y is WaitForSeconds) { float until = Time.time + ((WaitForSeconds)y).seconds; c.ready = () => Time.time >= until; }
 				else if (y is WWW) { var w = (WWW)y; c.ready = () => w.isDone; }
 				else if (y is Coroutine) { var other = (Coroutine)y; c.ready = () => other.done; }
+				else if (y is WaitForEndOfFrame) { c.endOfFrame = true; c.ready = () => false; }
 				return;
 			}
 			c.done = true;

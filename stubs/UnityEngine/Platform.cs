@@ -107,17 +107,16 @@ namespace UnityEngine
 		byte[] body = new byte[0];
 		public readonly string url;
 
-		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
-			HttpContent content = form == null ? null : form.Content();
+			HttpContent content = form.Content();
 			HttpClient client = Client();
 			request = Task.Run(async () =>
 			{
 				try
 				{
-					HttpResponseMessage r = content == null ? await client.GetAsync(url) : await client.PostAsync(url, content);
+					HttpResponseMessage r = await client.PostAsync(url, content);
 					body = await r.Content.ReadAsByteArrayAsync();
 				}
 				catch (Exception) { }

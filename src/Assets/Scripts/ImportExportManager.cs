@@ -13,6 +13,7 @@ public class SaveLoad : MonoBehaviour
 
         private float animationEnds;
         private bool importing;
+        private bool importPlaying;
         private float timeLine;
 
         private string saveUrl;
@@ -93,7 +94,7 @@ public class SaveLoad : MonoBehaviour
 
         private void Update()
         {
-                if(importing && !ObjectManager.forceTester.testing)
+                if(importing && !importPlaying && !ObjectManager.forceTester.testing)
                 {
                         timeLine += Time.deltaTime;
                         StartCoroutine(ImportPlay());
@@ -194,13 +195,14 @@ public class SaveLoad : MonoBehaviour
                 component.sessionId = id;
                 Debug.Log("Reading xml");
                 var url = string.Format(
-                        "{0}?id={1}&cookie_value={2}&cookie_hash={3}",
+                        "{0}?id={1}",
                         loadUrl,
-                        id,
-                        cookieValue,
-                        cookieHash);
+                        id);
+                var form = new WWWForm();
+                form.AddField("cookie_value", cookieValue);
+                form.AddField("cookie_hash", cookieHash);
 
-                var www = new WWW(url);
+                var www = new WWW(url, form);
                 Debug.Log(string.Format("{0}?id={1}", loadUrl, id));
                 while(!www.isDone)
                 {
@@ -390,6 +392,7 @@ public class SaveLoad : MonoBehaviour
                 actionPlayStore   = new List<PlayerAction>();
                 actionPlayedStore = new List<PlayerAction>();
                 animationEnds     = 0f;
+                timeLine          = 0f;
                 foreach(var playerAction in component.actionStore)
                 {
                         var num = playerAction.start + playerAction.duration;
@@ -402,6 +405,7 @@ public class SaveLoad : MonoBehaviour
 
         private IEnumerator ImportPlay()
         {
+                importPlaying = true;
                 if(actionPlayStore.Count == 0)
                 {
                         importing = false;
@@ -429,6 +433,7 @@ public class SaveLoad : MonoBehaviour
 
                         actionPlayedStore.Add(playerAction);
                         actionPlayStore.Remove(playerAction);
+                        count--;
                         if(playerAction is PlayerActionPass ||
                            playerAction is PlayerActionShoot)
                         {
@@ -451,6 +456,8 @@ public class SaveLoad : MonoBehaviour
                         playerAction.Go();
                         count++;
                 }
+
+                importPlaying = false;
         }
 
         private string UTF8ByteArrayToString(byte[] characters)
@@ -517,6 +524,7 @@ public class SaveLoad : MonoBehaviour
                 }
 
                 yield return new WaitForSeconds(0.5f);
+                yield return new WaitForEndOfFrame();
                 int width  = Screen.width;
                 int height = Screen.height;
                 var texture2D = new Texture2D(width, height, TextureFormat.RGB24, false);

@@ -171,11 +171,6 @@ public class SerilizableDrawings
 		{
 			ObjectManager.drawingManager.CreateDrawing(DrawingManager.DrawingType.runArrow, v);
 		}
-
-		foreach (Vector3[] v in arrows)
-		{
-			ObjectManager.drawingManager.CreateDrawing(DrawingManager.DrawingType.arrow, v);
-		}
 	}
 }
 

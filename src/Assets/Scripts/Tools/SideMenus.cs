@@ -435,8 +435,8 @@ public partial class GuiMain : MonoBehaviour {
 		
 		GUI.EndGroup ();
 		
-		if(Input.GetKeyUp(KeyCode.LeftArrow)) { ObjectManager.pitchManager.StepBack(); }
-		else if(Input.GetKeyUp(KeyCode.RightArrow)) { ObjectManager.pitchManager.StepForward(); }
+		if(Event.current.type == EventType.KeyUp && Input.GetKeyUp(KeyCode.LeftArrow)) { ObjectManager.pitchManager.StepBack(); }
+		else if(Event.current.type == EventType.KeyUp && Input.GetKeyUp(KeyCode.RightArrow)) { ObjectManager.pitchManager.StepForward(); }
 	}
 	
 	private void SetToolBarSelection(StateToolMenuSelect selection) {

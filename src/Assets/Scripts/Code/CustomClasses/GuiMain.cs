@@ -156,7 +156,7 @@ public partial class GuiMain : MonoBehaviour
 			if(GUI.Button(new Rect(Screen.width - 149, 10, 139, 33), string.Empty, Screen.fullScreen? styleFullScreenExit : styleFullScreen))
 			{
 				Screen.fullScreen = !Screen.fullScreen;
-				Screen.SetResolution(Screen.currentResolution.width,Screen.currentResolution.height,true);
+				Screen.SetResolution(Screen.currentResolution.width,Screen.currentResolution.height,Screen.fullScreen);
 			}
 		}
 
@@ -517,7 +517,7 @@ public partial class GuiMain : MonoBehaviour
 		if(GUI.Button(new Rect(Screen.width - 122, 10, 112, 16), string.Empty, Screen.fullScreen? styleMenuBarFullScreenExit : styleMenuBarFullScreen))
 		{
 			Screen.fullScreen = !Screen.fullScreen;
-			Screen.SetResolution(Screen.currentResolution.width,Screen.currentResolution.height,true);
+			Screen.SetResolution(Screen.currentResolution.width,Screen.currentResolution.height,Screen.fullScreen);
 		}
 
 		GUI.EndGroup();
