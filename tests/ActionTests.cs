@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-10 (recording movement and ball actions, referee signals, the timeline, movement lines), then the rules they rest on
+// Recording movement and ball actions, referee signals, the timeline, movement lines, then the rules they rest on
 public class ActionTests
 {
 	// Home players of the style at the points, optionally a ball on the first, then record mode with the first selected
@@ -37,7 +37,7 @@ public class ActionTests
 	static bool Shown(string label) { return EngineHost.Controls.Any(c => c.text == label); }
 
 	[Fact]
-	public void Job6RecordsChainedMovementsAndPlaysThemBack()
+	public void RecordsChainedMovementsAndPlaysThemBack()
 	{
 		Board board = Players("Add Player Style 1", false, "0 0");
 		board.Do("pitch 10 0");
@@ -58,7 +58,7 @@ public class ActionTests
 	}
 
 	[Fact]
-	public void Job7PassesToSpaceForAReceiverWhoTakesTheBall()
+	public void PassesToSpaceForAReceiverWhoTakesTheBall()
 	{
 		Board board = Players("Add Player Style 1", true, "0 0", "15 5");
 		board.Do("pitch 15 0", "click Pass", "click styleActionGoButton", "wait 0.1");
@@ -83,7 +83,7 @@ public class ActionTests
 	}
 
 	[Fact]
-	public void Job8StoresRefereeAndAssistantSignalsAndPlaysThem()
+	public void StoresRefereeAndAssistantSignalsAndPlaysThem()
 	{
 		Board board = new Board();
 		board.Do("click Add players and officials to the pitch", "click Add Referee", "click styleToolPlayerType1", "pitch 0 0", "key Return");
@@ -102,7 +102,7 @@ public class ActionTests
 	}
 
 	[Fact]
-	public void Job9TheTimelineFollowsPlayPauseStepsSkipsTheSliderSlowAndRepeat()
+	public void TheTimelineFollowsPlayPauseStepsSkipsTheSliderSlowAndRepeat()
 	{
 		Board board = Players("Add Player Style 1", false, "0 0");
 		string show = board.Do("pitch 10 0", "click Forward", "click 1", "wait 5.2");
@@ -154,7 +154,7 @@ public class ActionTests
 	}
 
 	[Fact]
-	public void Job10ShowsALinePerActionHidesThemAndRedrawsOnChange()
+	public void ShowsALinePerActionHidesThemAndRedrawsOnChange()
 	{
 		Board board = Players("Add Player Style 1", true, "0 0", "15 5");
 		string show = board.Do("pitch 15 5", "click Pass", "click styleActionGoButton", "wait 8", "key Return", "pitch 15 5", "click Show and hide movement lines");

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 20-24: web viewer, phone app, tablet app, scene switch, kick calibration
+// Web viewer, phone app, tablet app, scene switch, kick calibration
 public class AppsTests
 {
 	// A recorded session: a home player at the centre spot runs forward to (10, 0) at speed 3, saved as the action menu saves it

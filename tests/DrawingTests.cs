@@ -7,7 +7,7 @@ public class DrawingTests
 	const string Text = "click Create textboxes to add commentary to your session";
 
 	[Fact]
-	public void Job11DrawsLinesAndShapesInTheChosenColoursThatFollowTheirGrabbers()
+	public void DrawsLinesAndShapesInTheChosenColoursThatFollowTheirGrabbers()
 	{
 		Board board = new Board();
 		board.Do(Draw, "click Arrow", "pitch 0 0", "dblpitch 10 0", Draw, "click Dribble Line", "pitch 0 5", "pitch 6 5", "key Return",
@@ -32,7 +32,7 @@ public class DrawingTests
 	}
 
 	[Fact]
-	public void Job12TextBoxesTakeTextSettingsAndSizeOfTheirOwnThenCloseOrDelete()
+	public void TextBoxesTakeTextSettingsAndSizeOfTheirOwnThenCloseOrDelete()
 	{
 		Board board = new Board();
 		// a choice in a drop-down leaves the text box unselected (the frame's later GUI passes see the mouse up outside the menus)

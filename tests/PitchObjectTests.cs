@@ -19,7 +19,7 @@ public class PitchObjectTests
 	static readonly string[] RecordForward = { "click Start recording actions", "pitch 0 0", "pitch 0 6", "click Forward", "click 3", "wait 1.5", "click Stop recording actions" };
 
 	[Fact]
-	public void Job1AddsPlayersOfficialsAndShapesAtTheClickedPoints()
+	public void AddsPlayersOfficialsAndShapesAtTheClickedPoints()
 	{
 		Board board = new Board();
 		board.Do(Place(Players, "Add Player Style 1", "Team 1", "0 0", "5 0"));
@@ -37,7 +37,7 @@ public class PitchObjectTests
 	}
 
 	[Fact]
-	public void Job2AddsBallsOnThePitchAndOnAPlayerThenAttachesAndReleases()
+	public void AddsBallsOnThePitchAndOnAPlayerThenAttachesAndReleases()
 	{
 		Board board = new Board();
 		board.Do(Place(Players, "Add Player Style 1", "Team 1", "0 0", "10 0"));
@@ -55,7 +55,7 @@ public class PitchObjectTests
 	}
 
 	[Fact]
-	public void Job3PlacesConesInTheSetupColourTurnedToTheMouse()
+	public void PlacesConesInTheSetupColourTurnedToTheMouse()
 	{
 		Board board = new Board();
 		board.Do("click Setup", "click Cone Colour", "click Blue");
@@ -68,7 +68,7 @@ public class PitchObjectTests
 	}
 
 	[Fact]
-	public void Job4MovesRotatesAndDeletesFromTheRightClickMenu()
+	public void MovesRotatesAndDeletesFromTheRightClickMenu()
 	{
 		Board board = new Board();
 		board.Do(Place(Players, "Add Player Style 1", "Team 1", "0 0"));
@@ -86,7 +86,7 @@ public class PitchObjectTests
 	}
 
 	[Fact]
-	public void Job5SetsPlayerPropertiesConnectsPlayersAndDeletes()
+	public void SetsPlayerPropertiesConnectsPlayersAndDeletes()
 	{
 		Board board = new Board();
 		board.Do(Place(Players, "Add Player Style 1", "Team 1", "0 0", "0 10"));

@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 and 19 and the phone's load: the site's hosts are reached through http_proxy, pointed at a session server on a free port
+// Saving and loading sessions, screenshots and the phone's load: the site's hosts are reached through http_proxy, pointed at a session server on a free port
 public class SaveLoadTests : IDisposable
 {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "board-site-" + Guid.NewGuid().ToString("N"));
