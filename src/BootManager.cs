@@ -4,8 +4,8 @@ public class BootManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject isoMan = GameObject.FindGameObjectWithTag ("GuiMan");
-		isoMan.transform.FindChild ("GuiPhone").gameObject.active = true;
+		GameObject guiMan = GameObject.FindGameObjectWithTag ("GuiMan");
+		guiMan.transform.FindChild ("GuiPhone").gameObject.active = true;
 	}
 
 }

@@ -154,9 +154,9 @@ public partial class DrawingManager : MonoBehaviour
             draw.grabbers = new List<Grabber>();
             for (var i = 0; i < draw.vertices.Length; i++)
             {
-                var grabIng = Instantiate(prefabGrabber) as GameObject;
-                grabIng.transform.position = draw.vertices[i];
-                Grabber grabber = grabIng.GetComponent<Grabber>();
+                var grabberObject = Instantiate(prefabGrabber) as GameObject;
+                grabberObject.transform.position = draw.vertices[i];
+                Grabber grabber = grabberObject.GetComponent<Grabber>();
                 grabber.pointIndex = i;
                 grabber.pitchDrawing = draw;
                 grabber.isDrawing = true;
@@ -206,9 +206,9 @@ public partial class DrawingManager : MonoBehaviour
             line.grabbers = new List<Grabber>();
             for (var i = 0; i < points.Length; i++)
             {
-                var grabIng = Instantiate(prefabGrabber) as GameObject;
-                grabIng.transform.position = points[i];
-                Grabber grabber = grabIng.GetComponent<Grabber>();
+                var grabberObject = Instantiate(prefabGrabber) as GameObject;
+                grabberObject.transform.position = points[i];
+                Grabber grabber = grabberObject.GetComponent<Grabber>();
                 grabber.pointIndex = i;
                 grabber.pitchLine = line;
                 line.grabbers.Add(grabber);

@@ -435,27 +435,27 @@ public class Player : PitchObject
         }
         else if (rotation == 0f)
         {
-            if (this.speed <= 2.0f)
+            if (this.speed <= Player.walk)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "walk fwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "walk fwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.5f : 0.9f;
             }
-            else if (this.speed <= 3.0f)
+            else if (this.speed <= Player.fastWalk)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "walk fwd fast", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "walk fwd fast"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.8f : 1.15f;
             }
-            else if (this.speed <= 5.0f)
+            else if (this.speed <= Player.jog)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "jog fwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "jog fwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.35f : 0.9f;
             }
-            else if (this.speed <= 8.0f)
+            else if (this.speed <= Player.run)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "run fwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "run fwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.4f : 1.05f;
             }
-            else if (this.speed <= 10.0f)
+            else if (this.speed <= Player.sprint)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "sprint fwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "sprint fwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.4f : 0.85f;
@@ -463,27 +463,27 @@ public class Player : PitchObject
         }
         else if (rotation == 180f)
         {
-            if (this.speed <= 2.0f)
+            if (this.speed <= Player.walk)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "walk bwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "walk bwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.4f : 0.75f;
             }
-            else if (this.speed <= 3.0f)
+            else if (this.speed <= Player.fastWalk)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "walk bwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "walk bwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 2.0f : 1.1f;
             }
-            else if (this.speed <= 5.0f)
+            else if (this.speed <= Player.jog)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "jog bwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "jog bwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.6f : 1.0f;
             }
-            else if (this.speed <= 8.0f)
+            else if (this.speed <= Player.run)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "run bwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "run bwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.6f : 1.0f;
             }
-            else if (this.speed <= 10.0f)
+            else if (this.speed <= Player.sprint)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "run bwd", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "run bwd"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.8f : 1.3f;
@@ -496,17 +496,17 @@ public class Player : PitchObject
                 linesPrefix += "l ";
             }
 
-            if (this.speed <= 2.0f)
+            if (this.speed <= Player.walk)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "ss left jog", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "ss left jog"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.2f : 0.9f;
             }
-            else if (this.speed <= 3.0f)
+            else if (this.speed <= Player.fastWalk)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "ss left jog", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "ss left jog"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.6f : 1.2f;
             }
-            else if (this.speed <= 5.0f)
+            else if (this.speed <= Player.jog)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "ss left jog", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "ss left jog"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.8f : 1.4f;
@@ -519,12 +519,12 @@ public class Player : PitchObject
                 linesPrefix += "r ";
             }
 
-            if (this.speed <= 2.0f)
+            if (this.speed <= Player.walk)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "ss right jog", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "ss right jog"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.2f : 0.9f;
             }
-            else if (this.speed <= 3.0f)
+            else if (this.speed <= Player.fastWalk)
             {
                 transform.FindChild("PlayerModel").animation.CrossFade(linesPrefix + "ss right jog", 0.2f);
                 transform.FindChild("PlayerModel").animation[linesPrefix + "ss right jog"].speed = ObjectManager.pitchManager.objectScale == 1 ? 1.6f : 1.2f;
@@ -728,7 +728,7 @@ public class Player : PitchObject
             }
 
             int rndCycle = rnd.Next(0, id + 10);
-            float idleR = rndCycle == 0.0f ? 0.0f : (float)rndCycle / ((float)id + 10.0f);
+            float idleR = rndCycle == 0.0f ? 0.0f : rndCycle / (id + 10.0f);
             idleCycle = 5.0f + 5.0f * idleR;
             idleCycleTimer = 0.0f;
 

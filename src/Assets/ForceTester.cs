@@ -76,8 +76,8 @@ public class ForceTester : MonoBehaviour {
 			kickInfo.target = new Vector3(ballAction.target.x, 0, ballAction.target.z);
 		}
 
-		Vector3 vector = kickInfo.target - ballAction.player.transform.position;
-		vector = vector.normalized;
+		Vector3 direction = kickInfo.target - ballAction.player.transform.position;
+		direction = direction.normalized;
 
 		kickInfo.kickType = ballAction.speed > 1 ? KickInfo.KickType.hoof : KickInfo.KickType.pass;
 		kickInfo.targetDistance = Vector3.Distance(ballAction.player.transform.position, kickInfo.target);
@@ -122,7 +122,7 @@ public class ForceTester : MonoBehaviour {
 		}
 
 
-		kickInfo.direction = new Vector3(vector.x, ballAction.height / heightMod, vector.z);
+		kickInfo.direction = new Vector3(direction.x, ballAction.height / heightMod, direction.z);
 		Time.timeScale = testSpeed;
 
 		StartCoroutine (GetForceAndDuration (kickInfo.direction, kickInfo.targetDistance, rangeModifier, stopShort, targetDuration, ballAction.speed, ballAction.height, ballAction.kickInfo.expectedBounces));
