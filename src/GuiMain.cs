@@ -26,31 +26,31 @@ public partial class GuiMain : MonoBehaviour
             int		buttonHeight = 36;
             int		buttonWidth = 180;
 
-            int		by = 0;
+            int		buttonIndex = 0;
 
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Bench", styleToolSubButton ) )
                 {
-                    statusToolSubMenuSelect = by;
+                    statusToolSubMenuSelect = buttonIndex;
                     StartPlacingObject ( prefabBench );
                 }
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipBench );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Cone
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
-                if ( by != statusToolSubMenuSelect )
+                if ( buttonIndex != statusToolSubMenuSelect )
                 {
                     if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Cone", styleToolSubButton ) )
                     {
-                        statusToolSubMenuSelect = by;
+                        statusToolSubMenuSelect = buttonIndex;
                     }
                 }
                 else
@@ -80,33 +80,33 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipCones );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Dribble Arch
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Dribble Arch", styleToolSubButton ) )
                 {
-                    statusToolSubMenuSelect = by;
+                    statusToolSubMenuSelect = buttonIndex;
                     StartPlacingObject ( prefabDribbleArch );
                 }
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipArch );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Flag
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
-                if ( by != statusToolSubMenuSelect )
+                if ( buttonIndex != statusToolSubMenuSelect )
                 {
                     if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Flag", styleToolSubButton ) )
                     {
-                        statusToolSubMenuSelect = by;
+                        statusToolSubMenuSelect = buttonIndex;
                     }
                 }
                 else
@@ -143,18 +143,18 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipFlags );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Goal
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
-                if ( by != statusToolSubMenuSelect )
+                if ( buttonIndex != statusToolSubMenuSelect )
                 {
                     if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Goal", styleToolSubButton ) )
                     {
-                        statusToolSubMenuSelect = by;
+                        statusToolSubMenuSelect = buttonIndex;
                     }
                 }
                 else
@@ -177,18 +177,18 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipGoals );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Hurdle
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
-                if ( by != statusToolSubMenuSelect )
+                if ( buttonIndex != statusToolSubMenuSelect )
                 {
                     if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Hurdle", styleToolSubButton ) )
                     {
-                        statusToolSubMenuSelect = by;
+                        statusToolSubMenuSelect = buttonIndex;
                     }
                 }
                 else
@@ -218,18 +218,18 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipHurdles );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Mannequin
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
-                if ( by != statusToolSubMenuSelect )
+                if ( buttonIndex != statusToolSubMenuSelect )
                 {
                     if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Mannequin", styleToolSubButton ) )
                     {
-                        statusToolSubMenuSelect = by;
+                        statusToolSubMenuSelect = buttonIndex;
                     }
                 }
                 else
@@ -259,33 +259,33 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipMannequin );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Horizontal Pole
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Horizontal Pole", styleToolSubButton ) )
                 {
-                    statusToolSubMenuSelect = by;
+                    statusToolSubMenuSelect = buttonIndex;
                     StartPlacingObject ( prefabPoleHorLarge );
                 }
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipHorPoles );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Vertical Pole
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
-                if ( by != statusToolSubMenuSelect )
+                if ( buttonIndex != statusToolSubMenuSelect )
                 {
                     if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Vertical Pole", styleToolSubButton ) )
                     {
-                        statusToolSubMenuSelect = by;
+                        statusToolSubMenuSelect = buttonIndex;
                     }
                 }
                 else
@@ -308,14 +308,14 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipPoles );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
             // Add Ladder
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Add Ladder", styleToolSubButton ) )
                 {
-                    statusToolSubMenuSelect = by;
+                    statusToolSubMenuSelect = buttonIndex;
                     StartPlacingObject ( prefabLadder );
                 }
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolEquipLadders );
@@ -404,12 +404,12 @@ public partial class GuiMain : MonoBehaviour
             int		buttonHeight = 36;
             int		buttonWidth = 180;
 
-            int		by = 0;
+            int		buttonIndex = 0;
 
 
             // Add Arrow
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Arrow", styleToolSubButton ) )
                 {
@@ -419,12 +419,12 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolDrawArrow );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Line
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Line", styleToolSubButton ) )
                 {
@@ -434,12 +434,12 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolDrawLine );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Dribble Arrow
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Dribble Arrow", styleToolSubButton ) )
                 {
@@ -449,12 +449,12 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolDrawDribbleArrow );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Dribble Line
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Dribble Line", styleToolSubButton ) )
                 {
@@ -464,12 +464,12 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolDrawDribbleLine );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Run Arrow
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Run Arrow", styleToolSubButton ) )
                 {
@@ -479,12 +479,12 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolDrawRunArrow );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Run Line
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Run Line", styleToolSubButton ) )
                 {
@@ -494,12 +494,12 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolDrawRunLine );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Circle
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Circle", styleToolSubButton ) )
                 {
@@ -509,12 +509,12 @@ public partial class GuiMain : MonoBehaviour
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolDrawCircle );
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Quad
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 GUI.DrawTexture ( new Rect ( 5, 2, 32, 32 ), styleToolDrawSquare );
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Square", styleToolSubButton ) )
@@ -524,12 +524,12 @@ public partial class GuiMain : MonoBehaviour
                 }
             }
             GUI.EndGroup ();
-            by++;
+            buttonIndex++;
 
 
             // Add Triangle
 
-            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * by), buttonWidth, buttonHeight ) );
+            GUI.BeginGroup ( new Rect ( 15, 4 + (40 * buttonIndex), buttonWidth, buttonHeight ) );
             {
                 if ( GUI.Button ( new Rect ( 0, 0, buttonWidth, buttonHeight ), "Triangle", styleToolSubButton ) )
                 {

@@ -229,22 +229,22 @@ public partial class GuiMain : MonoBehaviour {
 			}
 		}
 
-		int playerShapeSelectFixedX = 42;
-		int playerShapeSelectFixedY = 25;
+		int playerShapeSelectTop = 42;
+		int playerShapeSelectItemHeight = 25;
 
 		// Display shape select
 		if(statusPlayerShapeMenuSelect == StatePlayerShapeMenuSelect.shape) {
 			System.Array types = System.Enum.GetValues(typeof(Player.PlayerTypes));
-			Rect k1 = new Rect(playerSelectPos, playerShapeSelectFixedX+dropDownFixed, 97, 5*playerShapeSelectFixedY);
-			mouseInSubMenu |= k1.Contains(mousePosition);
-			k1.y = playerShapeSelectFixedX;
-			GUI.BeginGroup(k1);
+			Rect dropDownRect = new Rect(playerSelectPos, playerShapeSelectTop+dropDownFixed, 97, 5*playerShapeSelectItemHeight);
+			mouseInSubMenu |= dropDownRect.Contains(mousePosition);
+			dropDownRect.y = playerShapeSelectTop;
+			GUI.BeginGroup(dropDownRect);
 			content.tooltip = string.Empty;
 			GUILayout.BeginVertical();
 			foreach (Player.PlayerTypes type in types)
 			{
 				// Select shape
-				if((int)type >= 8) {
+				if(type >= Player.PlayerTypes.Square) {
 					string playerType = type.ToString();
 					playerType = playerType[0].ToString().ToUpper() + playerType.Substring(1);
 					styleSubMenuBarTextBoxFillColorDropBG.fixedWidth = 97;
@@ -393,16 +393,16 @@ public partial class GuiMain : MonoBehaviour {
 		
 		content.text = string.Empty;
 		
-		int shapeSelectFixedX = 42;
-		int shapeSelectFixedY = 25;
+		int shapeSelectTop = 42;
+		int shapeSelectItemHeight = 25;
 
 		// Display fill color select
 		if(statusShapeMenuSelect == StateShapeMenuSelect.fillcolor) {
 			System.Array colors = System.Enum.GetValues(typeof(DrawingManager.DrawingColor));
-			Rect k1 = new Rect(fillColorPos, shapeSelectFixedX+dropDownFixed, 97, colors.Length*shapeSelectFixedY);
-			mouseInSubMenu |= k1.Contains(mousePosition);
-			k1.y = shapeSelectFixedX;
-			GUI.BeginGroup(k1);
+			Rect dropDownRect = new Rect(fillColorPos, shapeSelectTop+dropDownFixed, 97, colors.Length*shapeSelectItemHeight);
+			mouseInSubMenu |= dropDownRect.Contains(mousePosition);
+			dropDownRect.y = shapeSelectTop;
+			GUI.BeginGroup(dropDownRect);
 			GUILayout.BeginVertical();
 			content.tooltip = string.Empty;
 			foreach (DrawingManager.DrawingColor color in colors)
@@ -423,10 +423,10 @@ public partial class GuiMain : MonoBehaviour {
 		// Display border color select
 		else if(statusShapeMenuSelect == StateShapeMenuSelect.bordercolor) {
 			System.Array colors = System.Enum.GetValues(typeof(DrawingManager.DrawingColor));
-			Rect k1 = new Rect(borderColorPos, shapeSelectFixedX+dropDownFixed, 123, colors.Length*shapeSelectFixedY);
-			mouseInSubMenu |= k1.Contains(mousePosition);
-			k1.y = shapeSelectFixedX;
-			GUI.BeginGroup(k1);
+			Rect dropDownRect = new Rect(borderColorPos, shapeSelectTop+dropDownFixed, 123, colors.Length*shapeSelectItemHeight);
+			mouseInSubMenu |= dropDownRect.Contains(mousePosition);
+			dropDownRect.y = shapeSelectTop;
+			GUI.BeginGroup(dropDownRect);
 			GUILayout.BeginVertical();
 			content.tooltip = string.Empty;
 			foreach (DrawingManager.DrawingColor color in colors)
@@ -446,10 +446,10 @@ public partial class GuiMain : MonoBehaviour {
 
 		// Display transparency select
 		else if(statusShapeMenuSelect == StateShapeMenuSelect.transparency) {
-			Rect k1 = new Rect(transparencyFillPos, shapeSelectFixedX+dropDownFixed, 55, 3*shapeSelectFixedY);
-			mouseInSubMenu |= k1.Contains(mousePosition);
-			k1.y = shapeSelectFixedX;
-			GUI.BeginGroup(k1);
+			Rect dropDownRect = new Rect(transparencyFillPos, shapeSelectTop+dropDownFixed, 55, 3*shapeSelectItemHeight);
+			mouseInSubMenu |= dropDownRect.Contains(mousePosition);
+			dropDownRect.y = shapeSelectTop;
+			GUI.BeginGroup(dropDownRect);
 			GUILayout.BeginVertical();
 			styleSubMenuBarTextBoxFillColorDropBG.fixedWidth = 200;
 			content.tooltip = string.Empty;

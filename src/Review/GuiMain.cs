@@ -294,9 +294,9 @@ public partial class GuiMain : MonoBehaviour
 				}
 
 				if (forcePassToPlayer) {
-					PlayerActionPass pp = (PlayerActionPass)selectedAction;
+					PlayerActionPass passAction = (PlayerActionPass)selectedAction;
 					
-					if(ObjectManager.pitchManager.SavePassAction(pp, hitPlayer)) {
+					if(ObjectManager.pitchManager.SavePassAction(passAction, hitPlayer)) {
 							forcePassToPlayer = false;
 							Destroy (GameObject.FindGameObjectWithTag ("PassTarget"));
 							ClearActionMenu ();

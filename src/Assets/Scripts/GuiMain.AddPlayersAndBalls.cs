@@ -196,20 +196,17 @@ public partial class GuiMain : MonoBehaviour
 			if (GUI.Button(new Rect(50, 3, 30, 30), styleToolPlayerType1, styleToolSubSubNoBg))
 			{
 				statusToolSubMenuSelect = -1;
-				GameObject p = prefabReferee;
-				StartPlacingObject(p);
+				StartPlacingObject(prefabReferee);
 			}
 			if (GUI.Button(new Rect(90, 3, 30, 30), styleToolPlayerType5, styleToolSubSubNoBg))
 			{
 				statusToolSubMenuSelect = -1;
-				GameObject p = prefabReferee2;
-				StartPlacingObject(p);
+				StartPlacingObject(prefabReferee2);
 			}
 			if (GUI.Button(new Rect(130, 3, 30, 30), styleToolPlayerType4, styleToolSubSubNoBg))
 			{
 				statusToolSubMenuSelect = -1;
-				GameObject p = prefabReferee3;
-				StartPlacingObject(p);
+				StartPlacingObject(prefabReferee3);
 			}
 		}
 		GUI.DrawTexture(new Rect(5, 2, 32, 32), styleToolPlayerRef);
@@ -229,20 +226,17 @@ public partial class GuiMain : MonoBehaviour
 			if (GUI.Button(new Rect(50, 3, 30, 30), styleToolPlayerType1, styleToolSubSubNoBg))
 			{
 				statusToolSubMenuSelect = -1;
-				GameObject p = prefabLinesman;
-				StartPlacingObject(p);
+				StartPlacingObject(prefabLinesman);
 			}
 			if (GUI.Button(new Rect(90, 3, 30, 30), styleToolPlayerType5, styleToolSubSubNoBg))
 			{
 				statusToolSubMenuSelect = -1;
-				GameObject p = prefabLinesman2;
-				StartPlacingObject(p);
+				StartPlacingObject(prefabLinesman2);
 			}
 			if (GUI.Button(new Rect(130, 3, 30, 30), styleToolPlayerType4, styleToolSubSubNoBg))
 			{
 				statusToolSubMenuSelect = -1;
-				GameObject p = prefabLinesman3;
-				StartPlacingObject(p);
+				StartPlacingObject(prefabLinesman3);
 			}
 		}
 		GUI.DrawTexture(new Rect(5, 2, 32, 32), styleToolPlayerLines);

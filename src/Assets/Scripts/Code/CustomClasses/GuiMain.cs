@@ -246,14 +246,14 @@ public partial class GuiMain : MonoBehaviour
 	void MenuBar()
 	{
 		int height = 44;
-		Rect rect = new Rect(0f, 0f, (float)Screen.width, (float)height);
+		Rect rect = new Rect(0f, 0f, Screen.width, height);
 
 		mouseInGui |= rect.Contains(mousePosition);
 
 		rect.height = Screen.height;
 		GUI.BeginGroup(rect);
 
-		GUI.BeginGroup(new Rect(20f, 0f, (float)Screen.width, (float)Screen.height));
+		GUI.BeginGroup(new Rect(20f, 0f, Screen.width, Screen.height));
 		if(statusMenuBarSelected == 0)
 		{//FILE
 			Rect rectFile = new Rect(0f, 0f, 200f, 5 + 46 + 36*4);
@@ -438,51 +438,51 @@ public partial class GuiMain : MonoBehaviour
 			
 			int buttonCount = 0;
 
-			if(GUI.Button(new Rect(5f, 45f, 190f, 36f), "Plain", ObjectManager.pitchManager.pitchType == global::PitchManager.PitchTypes.Plain ? styleMenuBarListButtonActive : styleMenuBarListButton))
+			if(GUI.Button(new Rect(5f, 45f, 190f, 36f), "Plain", ObjectManager.pitchManager.pitchType == PitchManager.PitchTypes.Plain ? styleMenuBarListButtonActive : styleMenuBarListButton))
 			{
-				ObjectManager.pitchManager.SetPichType(global::PitchManager.PitchTypes.Plain);
+				ObjectManager.pitchManager.SetPichType(PitchManager.PitchTypes.Plain);
 				SetMenuBarSelection(-1);
 			}
 			buttonCount ++;
 
-			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Standard", (int)ObjectManager.pitchManager.pitchType == 0 ? styleMenuBarListButtonActive : styleMenuBarListButton))
+			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Standard", ObjectManager.pitchManager.pitchType == PitchManager.PitchTypes.Standard ? styleMenuBarListButtonActive : styleMenuBarListButton))
 			{
-				ObjectManager.pitchManager.SetPichType(global::PitchManager.PitchTypes.Standard);
+				ObjectManager.pitchManager.SetPichType(PitchManager.PitchTypes.Standard);
 				SetMenuBarSelection(-1);
 			}
 			buttonCount ++;
 			
-			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Two Pitches", ObjectManager.pitchManager.pitchType == global::PitchManager.PitchTypes.TwoPitches ? styleMenuBarListButtonActive : styleMenuBarListButton))
+			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Two Pitches", ObjectManager.pitchManager.pitchType == PitchManager.PitchTypes.TwoPitches ? styleMenuBarListButtonActive : styleMenuBarListButton))
 			{
-				ObjectManager.pitchManager.SetPichType(global::PitchManager.PitchTypes.TwoPitches);
+				ObjectManager.pitchManager.SetPichType(PitchManager.PitchTypes.TwoPitches);
 				SetMenuBarSelection(-1);
 			}
 			buttonCount ++;
 			
-			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Three Areas", ObjectManager.pitchManager.pitchType == global::PitchManager.PitchTypes.ThreeAreas ? styleMenuBarListButtonActive : styleMenuBarListButton))
+			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Three Areas", ObjectManager.pitchManager.pitchType == PitchManager.PitchTypes.ThreeAreas ? styleMenuBarListButtonActive : styleMenuBarListButton))
 			{
-				ObjectManager.pitchManager.SetPichType(global::PitchManager.PitchTypes.ThreeAreas);
+				ObjectManager.pitchManager.SetPichType(PitchManager.PitchTypes.ThreeAreas);
 				SetMenuBarSelection(-1);
 			}
 			buttonCount ++;
 			
-			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Four Areas", ObjectManager.pitchManager.pitchType == global::PitchManager.PitchTypes.FourAreas ? styleMenuBarListButtonActive : styleMenuBarListButton))
+			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Four Areas", ObjectManager.pitchManager.pitchType == PitchManager.PitchTypes.FourAreas ? styleMenuBarListButtonActive : styleMenuBarListButton))
 			{
-				ObjectManager.pitchManager.SetPichType(global::PitchManager.PitchTypes.FourAreas);
+				ObjectManager.pitchManager.SetPichType(PitchManager.PitchTypes.FourAreas);
 				SetMenuBarSelection(-1);
 			}
 			buttonCount ++;
 
-			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Training Box", ObjectManager.pitchManager.pitchType == global::PitchManager.PitchTypes.TrainingBox ? styleMenuBarListButtonActive : styleMenuBarListButton))
+			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Training Box", ObjectManager.pitchManager.pitchType == PitchManager.PitchTypes.TrainingBox ? styleMenuBarListButtonActive : styleMenuBarListButton))
 			{
-				ObjectManager.pitchManager.SetPichType(global::PitchManager.PitchTypes.TrainingBox);
+				ObjectManager.pitchManager.SetPichType(PitchManager.PitchTypes.TrainingBox);
 				SetMenuBarSelection(-1);
 			}
 			buttonCount ++;
 			
-			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Four Boxes", ObjectManager.pitchManager.pitchType == global::PitchManager.PitchTypes.FourBoxes ? styleMenuBarListButtonActive : styleMenuBarListButton))
+			if(GUI.Button(new Rect(5f, 45f + buttonCount * 36, 190f, 36f), "Four Boxes", ObjectManager.pitchManager.pitchType == PitchManager.PitchTypes.FourBoxes ? styleMenuBarListButtonActive : styleMenuBarListButton))
 			{
-				ObjectManager.pitchManager.SetPichType(global::PitchManager.PitchTypes.FourBoxes);
+				ObjectManager.pitchManager.SetPichType(PitchManager.PitchTypes.FourBoxes);
 				SetMenuBarSelection(-1);
 			}
 
@@ -492,7 +492,7 @@ public partial class GuiMain : MonoBehaviour
 
 		GUI.DrawTexture(new Rect(0, 0f, Screen.width, height), styleMenuBar);
 		
-		GUI.BeginGroup(new Rect(20f, 0f, (float)Screen.width, (float)Screen.height));
+		GUI.BeginGroup(new Rect(20f, 0f, Screen.width, Screen.height));
 		if(GUI.Button(new Rect(0f, 0f, 65, 34), "File", statusMenuBarSelected == 0 ? styleMenuBarButtonActive : styleMenuBarButton))
 		{
 			SetMenuBarSelection(0);
@@ -526,7 +526,7 @@ public partial class GuiMain : MonoBehaviour
 	void SubMenuBar ()
 	{
 		int height = 47;
-		Rect rect = new Rect (0f, 35, (float)Screen.width, (float)height);
+		Rect rect = new Rect (0f, 35, Screen.width, height);
 
 		bool contains = rect.Contains (mousePosition);
 		mouseInGui |= contains;
@@ -535,7 +535,7 @@ public partial class GuiMain : MonoBehaviour
 		rect.height = Screen.height;
 		GUI.BeginGroup (rect);
 		
-		GUI.DrawTexture (new Rect (0f, 0f, (float)Screen.width, (float)height),styleSubMenuBar);
+		GUI.DrawTexture (new Rect (0f, 0f, Screen.width, height),styleSubMenuBar);
 
 		if (statusMenuBarSelected < 0)
 		{

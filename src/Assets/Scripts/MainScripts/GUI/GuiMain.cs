@@ -469,7 +469,7 @@ public partial class GuiMain : MonoBehaviour
 	void Start ()
 	{
 		// Get Editor and Admin modes
-		string end = Application.srcValue;
+		string url = Application.srcValue;
 		
 		coneColor = ConeColourType.orange;
 		editMode = false;
@@ -477,9 +477,9 @@ public partial class GuiMain : MonoBehaviour
 		ObjectManager.pitchManager.repeatPlay = true;
 		
 
-		if (end != string.Empty)
+		if (url != string.Empty)
 		{
-			string[] split = end.Split(new char[] {'?'});
+			string[] split = url.Split(new char[] {'?'});
 			string extract = split[split.Length - 1];
 			if (extract.Length > 1)
 			{
@@ -542,11 +542,11 @@ public partial class GuiMain : MonoBehaviour
 		if (ObjectManager.forceTester.testing == true) return;
 		if (drawingType != DrawingManager.DrawingType.none && drawPoints.Count > 0)
 		{
-			bool returnBool = false;
+			bool drawArrow = false;
 			List<Vector3> demoPoints = new List<Vector3>();
 			foreach (Vector3 point in drawPoints) { demoPoints.Add(point); }
 			demoPoints.Add(mouseHit);
-			drawDemoLine = ObjectManager.drawingManager.GetLine(DrawingManager.DrawingType.line, demoPoints.ToArray(), out returnBool);
+			drawDemoLine = ObjectManager.drawingManager.GetLine(DrawingManager.DrawingType.line, demoPoints.ToArray(), out drawArrow);
 		}
 		
 		// RECORD LINE
@@ -554,11 +554,11 @@ public partial class GuiMain : MonoBehaviour
 		{
 			if (activePlayer)
 			{
-				bool returnBool = false;
+				bool drawArrow = false;
 				List<Vector3> demoPoints = new List<Vector3>();
 				demoPoints.Add(activePlayer.transform.position);
 				demoPoints.Add(mouseHit);
-				drawDemoLine = ObjectManager.drawingManager.GetLine(DrawingManager.DrawingType.line, demoPoints.ToArray(), out returnBool, DrawingManager.DrawingColor.White);
+				drawDemoLine = ObjectManager.drawingManager.GetLine(DrawingManager.DrawingType.line, demoPoints.ToArray(), out drawArrow, DrawingManager.DrawingColor.White);
 			}
 		}
 		
