@@ -116,7 +116,7 @@ public class GuiPhone : MonoBehaviour {
 			double w = Screen.width;
 			double h = Screen.height;
 
-			string str = "Actual Width: " + w + ", Actual Height: " + h + ", Optimum Width: " + ANDROID_OPTIMUM_WIDTH + ", Optimum Height: " + ANDROID_OPTIMUM_HEIGHT;
+			string info = "Actual Width: " + w + ", Actual Height: " + h + ", Optimum Width: " + ANDROID_OPTIMUM_WIDTH + ", Optimum Height: " + ANDROID_OPTIMUM_HEIGHT;
 
 			if (w > ANDROID_OPTIMUM_WIDTH && h > ANDROID_OPTIMUM_HEIGHT) {
 				
@@ -124,7 +124,7 @@ public class GuiPhone : MonoBehaviour {
 				double sH = h/ANDROID_OPTIMUM_HEIGHT;
 				double scale = Math.Min (sW, sH);
 
-				str += ", Width multiplier: " + sW + ", Height multiplier: " + sH + ", Chosen scale multiplier: " + scale + ", new Width: " + (int)Math.Max (w / scale, ANDROID_OPTIMUM_WIDTH) + ", New height: " + (int)Math.Max(h / scale, ANDROID_OPTIMUM_HEIGHT);
+				info += ", Width multiplier: " + sW + ", Height multiplier: " + sH + ", Chosen scale multiplier: " + scale + ", new Width: " + (int)Math.Max (w / scale, ANDROID_OPTIMUM_WIDTH) + ", New height: " + (int)Math.Max(h / scale, ANDROID_OPTIMUM_HEIGHT);
 
 				Screen.SetResolution( (int)Math.Max (w / scale, ANDROID_OPTIMUM_WIDTH), (int)Math.Max (h / scale, ANDROID_OPTIMUM_HEIGHT), true);
 			}
@@ -133,7 +133,7 @@ public class GuiPhone : MonoBehaviour {
 			AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 
-			obj_Activity.Call("infoFromUnity", new object[]{str});
+			obj_Activity.Call("infoFromUnity", new object[]{info});
 		}
 	}
 
@@ -185,8 +185,8 @@ public class GuiPhone : MonoBehaviour {
 				GUI.DrawTexture( new Rect(DipUtil.Dip(4), 0, timelineWidth - DipUtil.Dip(8), DipUtil.Dip(37)), styleTimelineSliderGrayMiddle);
 				GUI.DrawTexture( new Rect(timelineWidth - DipUtil.Dip(4), 0, DipUtil.Dip(4), DipUtil.Dip(37)), styleTimelineSliderGrayEnd);
 
-				float pitch = (propTime) * timelineWidth - (propTime * 3);
-				GUI.BeginGroup (new Rect (0, 0, pitch, DipUtil.Dip(37)));
+				float blueWidth = (propTime) * timelineWidth - (propTime * 3);
+				GUI.BeginGroup (new Rect (0, 0, blueWidth, DipUtil.Dip(37)));
 					GUI.DrawTexture( DipUtil.CreateRect(0, 0, 4, 37), styleTimelineSliderBlueStart);
 					GUI.DrawTexture( new Rect(DipUtil.Dip(4), 0, timelineWidth - DipUtil.Dip(8), DipUtil.Dip(37)), styleTimelineSliderBlueMiddle);
 					GUI.DrawTexture( new Rect(timelineWidth - DipUtil.Dip(4), 0, DipUtil.Dip(4), DipUtil.Dip(37)), styleTimelineSliderBlueEnd);
@@ -198,8 +198,8 @@ public class GuiPhone : MonoBehaviour {
 			//Timeline display
 		GUI.BeginGroup(new Rect (Screen.width - DipUtil.Dip(200), 0, DipUtil.Dip(200), DipUtil.Dip(height)));
 			TimeSpan time = TimeSpan.FromSeconds (ObjectManager.pitchManager.timeLineGoTo);
-			string str = string.Format ("{0:D2} : {1:D2}", time.Minutes, time.Seconds);
-			GUI.Label( DipUtil.CreateRect(0, 9, 100, 100), str, styleTimelineTime);
+			string timeText = string.Format ("{0:D2} : {1:D2}", time.Minutes, time.Seconds);
+			GUI.Label( DipUtil.CreateRect(0, 9, 100, 100), timeText, styleTimelineTime);
 
 			//Slow option
 			GUI.DrawTexture(DipUtil.CreateRect(55, 0, 2, height), styleTopDivider);
@@ -232,20 +232,20 @@ public class GuiPhone : MonoBehaviour {
 
 			//Playback controls
 		GUI.BeginGroup( new Rect(6, 4, 250, 43));
-			int btn = 44;
-			int len = 0;
+			int buttonWidth = 44;
+			int buttonX = 0;
 
-			if (GUI.Button (new Rect(len, 0, 44, 43), string.Empty, styleBottomSkipBack)) {
+			if (GUI.Button (new Rect(buttonX, 0, buttonWidth, 43), string.Empty, styleBottomSkipBack)) {
 				ObjectManager.pitchManager.ReturnToInitial ();
 			}
-			len += btn;
+			buttonX += buttonWidth;
 
-			if (GUI.Button (new Rect(len, 0, 44, 43), string.Empty, styleBottomStepBack)) {
+			if (GUI.Button (new Rect(buttonX, 0, buttonWidth, 43), string.Empty, styleBottomStepBack)) {
 				ObjectManager.pitchManager.StepBack ();
 			}
-			len += btn;
+			buttonX += buttonWidth;
 
-			if (GUI.Button (new Rect(len, 0, 44, 43), string.Empty, (ObjectManager.pitchManager.playing) ? styleBottomPause : styleBottomPlay)) {
+			if (GUI.Button (new Rect(buttonX, 0, buttonWidth, 43), string.Empty, (ObjectManager.pitchManager.playing) ? styleBottomPause : styleBottomPlay)) {
 				if (ObjectManager.pitchManager.playing) {
 					if (ObjectManager.pitchManager.paused) {
 						ObjectManager.pitchManager.ResumeState();
@@ -256,15 +256,15 @@ public class GuiPhone : MonoBehaviour {
 					ObjectManager.pitchManager.PlayActions(false, true);
 				}
 			}
-			len += btn;
+			buttonX += buttonWidth;
 
-			if (GUI.Button (new Rect(len, 0, 44, 43), string.Empty, styleBottomStepFwd)) {
+			if (GUI.Button (new Rect(buttonX, 0, buttonWidth, 43), string.Empty, styleBottomStepFwd)) {
 				ObjectManager.pitchManager.pauseAt = (Mathf.Round (ObjectManager.pitchManager.timeLine * 4f)) / 4f + 0.2f;
 				ObjectManager.pitchManager.PlayActions (false, false);
 			}
-			len += btn;
+			buttonX += buttonWidth;
 
-			if (GUI.Button (new Rect(len, 0, 44, 43), string.Empty, styleBottomSkipFwd)) {
+			if (GUI.Button (new Rect(buttonX, 0, buttonWidth, 43), string.Empty, styleBottomSkipFwd)) {
 				ObjectManager.pitchManager.FastforwardToAction ();
 			}
 
@@ -385,23 +385,23 @@ public class GuiPhone : MonoBehaviour {
 			}
 
 			//Move buttons
-			int widthOffset = 125;
-			int heightOffset = 125;
-			GUI.BeginGroup (new Rect(10, 37, widthOffset, widthOffset));
+			int groupWidth = 125;
+			int groupHeight = 125;
+			GUI.BeginGroup (new Rect(10, 37, groupWidth, groupWidth));
 
-			if (GUI.RepeatButton (new Rect(0, (heightOffset - 47)/ 2, 55, 47), string.Empty, styleCameraMoveLeft)) {
+			if (GUI.RepeatButton (new Rect(0, (groupHeight - 47)/ 2, 55, 47), string.Empty, styleCameraMoveLeft)) {
 				pitchCamera.Pan(1, 0);
 			}
 
-			if (GUI.RepeatButton (new Rect(widthOffset - 55, (heightOffset - 47)/ 2, 55, 47), string.Empty, styleCameraMoveRight)) {
+			if (GUI.RepeatButton (new Rect(groupWidth - 55, (groupHeight - 47)/ 2, 55, 47), string.Empty, styleCameraMoveRight)) {
 				pitchCamera.Pan(-1, 0);
 			}
 
-			if (GUI.RepeatButton (new Rect((widthOffset - 47)/2, 0, 47, 55), string.Empty, styleCameraMoveUp)) {
+			if (GUI.RepeatButton (new Rect((groupWidth - 47)/2, 0, 47, 55), string.Empty, styleCameraMoveUp)) {
 				pitchCamera.Pan(0, -1);
 			}
 
-			if (GUI.RepeatButton (new Rect((widthOffset - 47)/2, heightOffset - 55, 47, 55), string.Empty, styleCameraMoveDown)) {
+			if (GUI.RepeatButton (new Rect((groupWidth - 47)/2, groupHeight - 55, 47, 55), string.Empty, styleCameraMoveDown)) {
 				pitchCamera.Pan(0, 1);
 			}
 			GUI.EndGroup ();
@@ -424,22 +424,22 @@ public class GuiPhone : MonoBehaviour {
 			}
 
 			//Rotation buttons
-			int widthOffset = 125;
-			int heightOffset = 125;
-			GUI.BeginGroup (new Rect(10, 37, widthOffset, heightOffset));
-			if ( GUI.RepeatButton( new Rect(0, (heightOffset - 72) / 2, 38, 72), string.Empty, styleCameraRotateLeft)) {
+			int groupWidth = 125;
+			int groupHeight = 125;
+			GUI.BeginGroup (new Rect(10, 37, groupWidth, groupHeight));
+			if ( GUI.RepeatButton( new Rect(0, (groupHeight - 72) / 2, 38, 72), string.Empty, styleCameraRotateLeft)) {
 				pitchCamera.Rotate(-1, 0);
 			}
 			
-			if ( GUI.RepeatButton( new Rect(widthOffset - 38, (heightOffset - 72) / 2, 38, 72), string.Empty, styleCameraRotateRight)) {
+			if ( GUI.RepeatButton( new Rect(groupWidth - 38, (groupHeight - 72) / 2, 38, 72), string.Empty, styleCameraRotateRight)) {
 				pitchCamera.Rotate(1, 0);
 			}
 			
-			if ( GUI.RepeatButton( new Rect((widthOffset - 72) / 2, 0, 72, 38), string.Empty, styleCameraRotateUp)) {
+			if ( GUI.RepeatButton( new Rect((groupWidth - 72) / 2, 0, 72, 38), string.Empty, styleCameraRotateUp)) {
 				pitchCamera.Rotate(0, 1);
 			}
 			
-			if ( GUI.RepeatButton( new Rect((widthOffset - 72) / 2, heightOffset - 38, 72, 38), string.Empty, styleCameraRotateDown)) {
+			if ( GUI.RepeatButton( new Rect((groupWidth - 72) / 2, groupHeight - 38, 72, 38), string.Empty, styleCameraRotateDown)) {
 				pitchCamera.Rotate(0, -1);
 			}
 			GUI.EndGroup ();
@@ -465,11 +465,11 @@ public class GuiPhone : MonoBehaviour {
 			}
 
 			//Define widht and height of the inner controls of zoom
-			int widthOffset = 300;
-			int heightOffset = 50;
+			int groupWidth = 300;
+			int groupHeight = 50;
 
 			//Define zoom in / out buttons and slider
-			GUI.BeginGroup (new Rect(0, 40, widthOffset, heightOffset));
+			GUI.BeginGroup (new Rect(0, 40, groupWidth, groupHeight));
 
 			//Zoom out button
 			if (GUI.RepeatButton(new Rect(10, 0, 40, 41), string.Empty, styleCameraZoomOut))
@@ -484,7 +484,7 @@ public class GuiPhone : MonoBehaviour {
 			pitchCamera.zoom = GUI.HorizontalSlider(new Rect (41 + 11, 0, zoomWidth, zoomHeight), pitchCamera.zoom, pitchCamera.zoomMax, pitchCamera.zoomMin, styleCameraZoomSlider, styleCameraZoomSliderThumb);
 
 			//Zoom in button
-			if (GUI.RepeatButton(new Rect(widthOffset - 41, 0, 40, 41), string.Empty, styleCameraZoomIn))
+			if (GUI.RepeatButton(new Rect(groupWidth - 41, 0, 40, 41), string.Empty, styleCameraZoomIn))
 			{
 				pitchCamera.Zoom(-1);
 			}

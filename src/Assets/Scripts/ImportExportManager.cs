@@ -55,8 +55,8 @@ public class SaveLoad : MonoBehaviour
                 }
                 else
                 {
-                        var situr = new Uri(Application.webSecurityHostUrl);
-                        var host  = situr.Host;
+                        var siteUri = new Uri(Application.webSecurityHostUrl);
+                        var host    = siteUri.Host;
                         if(host == "www.mydomain.com")
                         {
                                 saveUrl = "http://dev.example/web/save.php";
@@ -108,9 +108,9 @@ public class SaveLoad : MonoBehaviour
                         return;
                 }
 
-                var num  = (Screen.width  - 200) / 2;
-                var num2 = (Screen.height - 200) / 2;
-                GUI.Button(new Rect(num, num2, 200f, 200f), "IMPORTING - PLEASE WAIT");
+                var x = (Screen.width  - 200) / 2;
+                var y = (Screen.height - 200) / 2;
+                GUI.Button(new Rect(x, y, 200f, 200f), "IMPORTING - PLEASE WAIT");
         }
 
         public void ReceiveSessionParams(string sessionId)
@@ -132,9 +132,9 @@ public class SaveLoad : MonoBehaviour
                 }
 
                 Debug.Log("ID and cookie string received");
-                var array = sessionIdAndCookie.Split("|".ToCharArray());
+                var parts = sessionIdAndCookie.Split("|".ToCharArray());
 
-                StartCoroutine(DoLoad(int.Parse(array[0]), array[1], array[2]));
+                StartCoroutine(DoLoad(int.Parse(parts[0]), parts[1], parts[2]));
         }
 
         public static SaveLoad GetInstance()
@@ -149,8 +149,8 @@ public class SaveLoad : MonoBehaviour
 
         public string Save(bool backup)
         {
-                var component                =  GameObject.FindGameObjectWithTag("Pitch").GetComponent<PitchManager>();
-                component.ReturnToInitial();
+                var pitchManager             =  GameObject.FindGameObjectWithTag("Pitch").GetComponent<PitchManager>();
+                pitchManager.ReturnToInitial();
                 var serilizableContainer     = new SerilizableContainer {SaveVersion = saveVersion};
                 var activeCamera             = ObjectManager.cameraManager.GetActiveCamera();
                 serilizableContainer.PitchType = ObjectManager.pitchManager.pitchType;
@@ -162,37 +162,35 @@ public class SaveLoad : MonoBehaviour
                 serilizableContainer.Team1StripType = ObjectManager.stripManager   .Team1Type;
                 serilizableContainer.Team2Color     = ObjectManager.stripManager      .Team2Color;
                 serilizableContainer.Team2StripType = ObjectManager.stripManager       .Team2Type;
-                foreach(var current in component.initilisationObjects)
+                foreach(var pitchObjectInitiliser in pitchManager.initilisationObjects)
                 {
-                        var item = SerilizablePitchObject.Create(current);
-                        serilizableContainer.Objects.Add(item);
+                        serilizableContainer.Objects.Add(SerilizablePitchObject.Create(pitchObjectInitiliser));
                 }
 
-                if(component.actionStore.Count > 0)
+                if(pitchManager.actionStore.Count > 0)
                 {
-                        foreach(var current2 in component.actionStore)
+                        foreach(var playerAction in pitchManager.actionStore)
                         {
-                                var item2 = SerilizablePlayerAction.Create(current2);
-                                serilizableContainer.Actions.Add(item2);
+                                serilizableContainer.Actions.Add(SerilizablePlayerAction.Create(playerAction));
                         }
                 }
 
                 serilizableContainer.StoreDrawings();
                 serilizableContainer.StoreTextboxes();
-                var text = Serialize(serilizableContainer);
+                var xml = Serialize(serilizableContainer);
                 if(!backup)
                 {
-                        StartCoroutine(WriteXml(component.sessionId, text));
+                        StartCoroutine(WriteXml(pitchManager.sessionId, xml));
                 }
 
-                return text;
+                return xml;
         }
 
         private IEnumerator DoLoad(int id, string cookieValue, string cookieHash)
         {
                 Debug.Log("Loading file");
-                var component = GameObject.FindGameObjectWithTag("Pitch").GetComponent<PitchManager>();
-                component.sessionId = id;
+                var pitchManager = GameObject.FindGameObjectWithTag("Pitch").GetComponent<PitchManager>();
+                pitchManager.sessionId = id;
                 Debug.Log("Reading xml");
                 var url = string.Format(
                         "{0}?id={1}",
@@ -210,16 +208,16 @@ public class SaveLoad : MonoBehaviour
                 }
 
                 Debug.Log(www.text);
-                var text = www.text;
-                Debug.Log("Deserializing: " + text);
+                var xml = www.text;
+                Debug.Log("Deserializing: " + xml);
                 SerilizableContainer serilizableContainer;
                 try
                 {
-                        serilizableContainer = Deserialize(text);
+                        serilizableContainer = Deserialize(xml);
                 }
-                catch(Exception arg)
+                catch(Exception exception)
                 {
-                        Debug.Log(arg);
+                        Debug.Log(exception);
                         yield break;
                 }
 
@@ -234,8 +232,8 @@ public class SaveLoad : MonoBehaviour
                 ObjectManager.stripManager.SetStripType(true, serilizableContainer.Team1StripType);
                 ObjectManager.stripManager.SetStripColour(false, serilizableContainer.Team2Color);
                 ObjectManager.stripManager.SetStripType(false, serilizableContainer.Team2StripType);
-                component.initilisationObjects = new List<PitchObjectInitiliser>();
-                component.actionStore          = new List<PlayerAction>();
+                pitchManager.initilisationObjects = new List<PitchObjectInitiliser>();
+                pitchManager.actionStore          = new List<PlayerAction>();
                 var highestId = 0;
                 foreach(var pitchObject in serilizableContainer.Objects)
                 {
@@ -244,25 +242,25 @@ public class SaveLoad : MonoBehaviour
                                 continue;
                         }
 
-                        var pitchObjectInitiliser = pitchObject.GetPoi(component.gameObject);
+                        var pitchObjectInitiliser = pitchObject.GetPoi(pitchManager.gameObject);
                         pitchObjectInitiliser.Generate();
                         highestId = (pitchObjectInitiliser.id > highestId) ? pitchObjectInitiliser.id : highestId;
-                        component.initilisationObjects.Add(pitchObjectInitiliser);
+                        pitchManager.initilisationObjects.Add(pitchObjectInitiliser);
                 }
 
                 serilizableContainer.ReloadDrawings();
                 serilizableContainer.ReloadTextboxes();
-                StartCoroutine(LoadChildObjects(serilizableContainer, component, highestId));
+                StartCoroutine(LoadChildObjects(serilizableContainer, pitchManager, highestId));
         }
 
         private IEnumerator LoadChildObjects(
                 SerilizableContainer container,
-                PitchManager        component,
+                PitchManager        pitchManager,
                 int                 highestId)
         {
                 yield return new WaitForSeconds(1f);
                 // second pass: player connectors
-                foreach(var pitchObjectInitiliser in component.initilisationObjects)
+                foreach(var pitchObjectInitiliser in pitchManager.initilisationObjects)
                 {
                         if(pitchObjectInitiliser.playerInfo == null)
                         {
@@ -295,7 +293,7 @@ public class SaveLoad : MonoBehaviour
 
                         GameObject parent = null;
 
-                        foreach(PitchObjectInitiliser parentPoi in component.initilisationObjects)
+                        foreach(PitchObjectInitiliser parentPoi in pitchManager.initilisationObjects)
                         {
                                 if(parentPoi.id != serilizablePitchObject.parentId)
                                 {
@@ -317,14 +315,14 @@ public class SaveLoad : MonoBehaviour
                         var pitchObjectInitiliser = serilizablePitchObject.GetPoi(parent);
                         pitchObjectInitiliser.Generate();
                         highestId = (pitchObjectInitiliser.id > highestId) ? pitchObjectInitiliser.id : highestId;
-                        component.initilisationObjects.Add(pitchObjectInitiliser);
+                        pitchManager.initilisationObjects.Add(pitchObjectInitiliser);
                 }
 
-                component.idCounter = highestId + 1;
-                StartCoroutine(LoadActions(container, component));
+                pitchManager.idCounter = highestId + 1;
+                StartCoroutine(LoadActions(container, pitchManager));
         }
 
-        private IEnumerator LoadActions(SerilizableContainer container, PitchManager component)
+        private IEnumerator LoadActions(SerilizableContainer container, PitchManager pitchManager)
         {
                 yield return new WaitForSeconds(0.25f);
                 foreach(var serilizablePlayerAction in container.Actions)
@@ -348,7 +346,7 @@ public class SaveLoad : MonoBehaviour
                            serilizablePlayerAction.type == "PlayerActionPass" &&
                            serilizablePlayerAction.interceptSpeed == 0)
                         {
-                                foreach(var item in component.initilisationObjects)
+                                foreach(var item in pitchManager.initilisationObjects)
                                 {
                                         var cloneOject = item.clone.GetComponent<PitchObject>();
                                         var id         = cloneOject.id;
@@ -357,8 +355,7 @@ public class SaveLoad : MonoBehaviour
                                                 continue;
                                         }
 
-                                        var            gameObject = item.clone;
-                                        var            position   = gameObject.transform.position;
+                                        var            position   = item.clone.transform.position;
                                         var origin     = serilizablePlayerAction.origin;
 
                                         Vector3        targetVector    = position - origin;
@@ -374,29 +371,29 @@ public class SaveLoad : MonoBehaviour
                         }
 
                         var action = serilizablePlayerAction.GetAction(
-                                component.initilisationObjects,
+                                pitchManager.initilisationObjects,
                                 container.IsImport);
 
-                        component.actionStore.Add(action);
+                        pitchManager.actionStore.Add(action);
                 }
 
                 if(container.IsImport)
                 {
-                        StartCoroutine(FinaliseImport(container, component));
+                        StartCoroutine(FinaliseImport(container, pitchManager));
                 }
         }
 
-        private IEnumerator FinaliseImport(SerilizableContainer container, PitchManager component)
+        private IEnumerator FinaliseImport(SerilizableContainer container, PitchManager pitchManager)
         {
                 yield return new WaitForSeconds(0.25f);
                 actionPlayStore   = new List<PlayerAction>();
                 actionPlayedStore = new List<PlayerAction>();
                 animationEnds     = 0f;
                 timeLine          = 0f;
-                foreach(var playerAction in component.actionStore)
+                foreach(var playerAction in pitchManager.actionStore)
                 {
-                        var num = playerAction.start + playerAction.duration;
-                        animationEnds = (num > animationEnds) ? num : animationEnds;
+                        var actionEnd = playerAction.start + playerAction.duration;
+                        animationEnds = (actionEnd > animationEnds) ? actionEnd : animationEnds;
                         actionPlayStore.Add(playerAction);
                 }
 
@@ -462,29 +459,25 @@ public class SaveLoad : MonoBehaviour
 
         private string UTF8ByteArrayToString(byte[] characters)
         {
-                UTF8Encoding uTF8Encoding = new UTF8Encoding();
-                string       @string      = uTF8Encoding.GetString(characters);
-                return @string;
+                UTF8Encoding encoding = new UTF8Encoding();
+                return encoding.GetString(characters);
         }
 
         private byte[] StringToUTF8ByteArray(string pXmlString)
         {
-                UTF8Encoding uTF8Encoding = new UTF8Encoding();
-                byte[] bytes = uTF8Encoding.GetBytes(pXmlString);
-                return bytes;
+                UTF8Encoding encoding = new UTF8Encoding();
+                return encoding.GetBytes(pXmlString);
         }
 
         private string Serialize(SerilizableContainer container)
         {
-                string result;
                 var memoryStream = new MemoryStream();
                 var serializer = new XmlSerializer(typeof(SerilizableContainer));
                 var xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
                 serializer.Serialize( xmlTextWriter, container);
                 memoryStream = (MemoryStream) xmlTextWriter.BaseStream;
-                result =
+                return
                         UTF8ByteArrayToString(memoryStream.ToArray());
-                return result;
         }
 
         private SerilizableContainer Deserialize(string xml)
@@ -501,11 +494,11 @@ public class SaveLoad : MonoBehaviour
 
         private IEnumerator WriteXml(int id, string xml)
         {
-                var wWWForm = new WWWForm();
-                wWWForm.AddField("id", id);
-                wWWForm.AddField("xml", xml);
+                var form = new WWWForm();
+                form.AddField("id", id);
+                form.AddField("xml", xml);
                 Debug.Log("Saving: " + xml);
-                var www     = new WWW(saveUrl, wWWForm);
+                var www     = new WWW(saveUrl, form);
                 while(!www.isDone)
                 {
                         yield return null;
@@ -527,44 +520,44 @@ public class SaveLoad : MonoBehaviour
                 yield return new WaitForEndOfFrame();
                 int width  = Screen.width;
                 int height = Screen.height;
-                var texture2D = new Texture2D(width, height, TextureFormat.RGB24, false);
-                texture2D.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0);
-                texture2D.Apply();
-                byte[] bytes = texture2D.EncodeToPNG();
-                Destroy(texture2D);
-                var wWWForm = new WWWForm();
-                var num  = 0f;
-                var num2 = 0f;
-                var num3 = 0f;
-                var num4 = 0f;
+                var texture = new Texture2D(width, height, TextureFormat.RGB24, false);
+                texture.ReadPixels(new Rect(0f, 0f, width, height), 0, 0);
+                texture.Apply();
+                byte[] bytes = texture.EncodeToPNG();
+                Destroy(texture);
+                var form = new WWWForm();
+                var x1 = 0f;
+                var y1 = 0f;
+                var x2 = 0f;
+                var y2 = 0f;
                 if(start.x < end.x)
                 {
-                        num  = start.x;
-                        num3 = end.x;
+                        x1 = start.x;
+                        x2 = end.x;
                 }
                 else
                 {
-                        num3 =   start.x;
-                        num  = end.x;
+                        x2 =   start.x;
+                        x1 = end.x;
                 }
 
                 if(start.y < end.y)
                 {
-                        num2 = start.y;
-                        num4 = end.y;
+                        y1 = start.y;
+                        y2 = end.y;
                 }
                 else
                 {
-                        num4 =   start.y;
-                        num2 = end.y;
+                        y2 =   start.y;
+                        y1 = end.y;
                 }
 
-                wWWForm.AddBinaryData("image", bytes, "screenshot.png", "image/png");
-                wWWForm.AddField("x1", num .ToString());
-                wWWForm.AddField("y1", num2.ToString());
-                wWWForm.AddField("x2", num3.ToString());
-                wWWForm.AddField("y2", num4.ToString());
-                var www = new WWW(screenshotUrl, wWWForm);
+                form.AddBinaryData("image", bytes, "screenshot.png", "image/png");
+                form.AddField("x1", x1.ToString());
+                form.AddField("y1", y1.ToString());
+                form.AddField("x2", x2.ToString());
+                form.AddField("y2", y2.ToString());
+                var www = new WWW(screenshotUrl, form);
                 ObjectManager.guiMain.debugWindow += "Posted to screenshot\n";
                 while(!www.isDone)
                 {

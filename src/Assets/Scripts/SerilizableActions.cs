@@ -46,52 +46,52 @@ public class SerilizableContainer
 	public void StoreDrawings()
 	{
 		
-		foreach (PitchLine current in ObjectManager.drawingManager.lines)
+		foreach (PitchLine line in ObjectManager.drawingManager.lines)
 		{
-			Drawings.Add(new SerilizablePitchDrawing(current.points, current.color, DrawingManager.DrawingColor.Black, current.type));
+			Drawings.Add(new SerilizablePitchDrawing(line.points, line.color, DrawingManager.DrawingColor.Black, line.type));
 		}
 
-		foreach (Circle current in ObjectManager.drawingManager.circles)
+		foreach (Circle circle in ObjectManager.drawingManager.circles)
 		{
-			Drawings.Add(new SerilizablePitchDrawing(current.vertices, current.color, current.outlineColor, DrawingManager.DrawingType.circle));
+			Drawings.Add(new SerilizablePitchDrawing(circle.vertices, circle.color, circle.outlineColor, DrawingManager.DrawingType.circle));
 		}
 
-		foreach (Quadrilateral current in ObjectManager.drawingManager.quadrilaterals)
+		foreach (Quadrilateral quadrilateral in ObjectManager.drawingManager.quadrilaterals)
 		{
-			Drawings.Add(new SerilizablePitchDrawing(current.vertices, current.color, current.outlineColor, DrawingManager.DrawingType.quad));
+			Drawings.Add(new SerilizablePitchDrawing(quadrilateral.vertices, quadrilateral.color, quadrilateral.outlineColor, DrawingManager.DrawingType.quad));
 		}
 
-		foreach (Triangle current in ObjectManager.drawingManager.triangles)
+		foreach (Triangle triangle in ObjectManager.drawingManager.triangles)
 		{
-			Drawings.Add(new SerilizablePitchDrawing(current.vertices, current.color, current.outlineColor, DrawingManager.DrawingType.tri));
+			Drawings.Add(new SerilizablePitchDrawing(triangle.vertices, triangle.color, triangle.outlineColor, DrawingManager.DrawingType.tri));
 		}
 	}
 
 	public void ReloadDrawings()
 	{
 		ObjectManager.drawingManager.Loading = true;
-		foreach (SerilizablePitchDrawing current in Drawings)
+		foreach (SerilizablePitchDrawing drawing in Drawings)
 		{
-			ObjectManager.drawingManager.selectedColor = current.color;
-			ObjectManager.drawingManager.selectedBorderColor = current.borderColor;
-			ObjectManager.drawingManager.CreateDrawing(current.type, current.points);
+			ObjectManager.drawingManager.selectedColor = drawing.color;
+			ObjectManager.drawingManager.selectedBorderColor = drawing.borderColor;
+			ObjectManager.drawingManager.CreateDrawing(drawing.type, drawing.points);
 		}
 		ObjectManager.drawingManager.Loading = false;
 	}
 
 	public void StoreTextboxes()
 	{
-		foreach (TextBoxDetails current in ObjectManager.guiMain.textAreas)
+		foreach (TextBoxDetails textBox in ObjectManager.guiMain.textAreas)
 	        {
-                        Textboxes.Add(new SerilizableTextbox(current));
+                        Textboxes.Add(new SerilizableTextbox(textBox));
 		}
 	}
 
 	public void ReloadTextboxes()
 	{
-		foreach (SerilizableTextbox current in Textboxes)
+		foreach (SerilizableTextbox textBox in Textboxes)
 		{
-			ObjectManager.guiMain.textAreas.Add(current.Restore());
+			ObjectManager.guiMain.textAreas.Add(textBox.Restore());
 		}
 	}
 }

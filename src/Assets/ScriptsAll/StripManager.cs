@@ -57,22 +57,22 @@ public class StripManager : MonoBehaviour
 		}
 		if (home)
 		{
-			GetStrip(Player1Strip, Player.PlayerTypes.PlayerType1, true);
-			GetStrip(Player1bStrip, Player.PlayerTypes.PlayerType2, true);
-			GetStrip(Player1cStrip, Player.PlayerTypes.PlayerType3, true);
-			GetStrip(Player1dStrip, Player.PlayerTypes.PlayerType4, true);
-			GetStrip(Player1eStrip, Player.PlayerTypes.PlayerType5, true);
+			SetStripTexture(Player1Strip, Player.PlayerTypes.PlayerType1, true);
+			SetStripTexture(Player1bStrip, Player.PlayerTypes.PlayerType2, true);
+			SetStripTexture(Player1cStrip, Player.PlayerTypes.PlayerType3, true);
+			SetStripTexture(Player1dStrip, Player.PlayerTypes.PlayerType4, true);
+			SetStripTexture(Player1eStrip, Player.PlayerTypes.PlayerType5, true);
 			
 			Player1Shape.color = GetSelectionColor(true);
     		Player1Select.color = GetSelectionColor(true);
 		}
 		else
 		{
-			GetStrip(Player2Strip, Player.PlayerTypes.PlayerType1, false);
-			GetStrip(Player2bStrip, Player.PlayerTypes.PlayerType2, false);
-			GetStrip(Player2cStrip, Player.PlayerTypes.PlayerType3, false);
-			GetStrip(Player2dStrip, Player.PlayerTypes.PlayerType4, false);
-			GetStrip(Player2eStrip, Player.PlayerTypes.PlayerType5, false);
+			SetStripTexture(Player2Strip, Player.PlayerTypes.PlayerType1, false);
+			SetStripTexture(Player2bStrip, Player.PlayerTypes.PlayerType2, false);
+			SetStripTexture(Player2cStrip, Player.PlayerTypes.PlayerType3, false);
+			SetStripTexture(Player2dStrip, Player.PlayerTypes.PlayerType4, false);
+			SetStripTexture(Player2eStrip, Player.PlayerTypes.PlayerType5, false);
 			
 			Player2Shape.color = GetSelectionColor(false);
     		Player2Select.color = GetSelectionColor(false);
@@ -100,19 +100,19 @@ public class StripManager : MonoBehaviour
 			Team2Type = type;
 		if (home)
 		{
-			GetStrip(Player1Strip, Player.PlayerTypes.PlayerType1, true);
-			GetStrip(Player1bStrip, Player.PlayerTypes.PlayerType2, true);
-			GetStrip(Player1cStrip, Player.PlayerTypes.PlayerType3, true);
-			GetStrip(Player1dStrip, Player.PlayerTypes.PlayerType4, true);
-			GetStrip(Player1eStrip, Player.PlayerTypes.PlayerType5, true);
+			SetStripTexture(Player1Strip, Player.PlayerTypes.PlayerType1, true);
+			SetStripTexture(Player1bStrip, Player.PlayerTypes.PlayerType2, true);
+			SetStripTexture(Player1cStrip, Player.PlayerTypes.PlayerType3, true);
+			SetStripTexture(Player1dStrip, Player.PlayerTypes.PlayerType4, true);
+			SetStripTexture(Player1eStrip, Player.PlayerTypes.PlayerType5, true);
 		}
 		else
 		{
-			GetStrip(Player2Strip, Player.PlayerTypes.PlayerType1, false);
-			GetStrip(Player2bStrip, Player.PlayerTypes.PlayerType2, false);
-			GetStrip(Player2cStrip, Player.PlayerTypes.PlayerType3, false);
-			GetStrip(Player2dStrip, Player.PlayerTypes.PlayerType4, false);
-			GetStrip(Player2eStrip, Player.PlayerTypes.PlayerType5, false);
+			SetStripTexture(Player2Strip, Player.PlayerTypes.PlayerType1, false);
+			SetStripTexture(Player2bStrip, Player.PlayerTypes.PlayerType2, false);
+			SetStripTexture(Player2cStrip, Player.PlayerTypes.PlayerType3, false);
+			SetStripTexture(Player2dStrip, Player.PlayerTypes.PlayerType4, false);
+			SetStripTexture(Player2eStrip, Player.PlayerTypes.PlayerType5, false);
 		}
 	}
 	
@@ -139,7 +139,7 @@ public class StripManager : MonoBehaviour
 			{
 				Material strip = new Material(Shader.Find("Diffuse"));
 				strip.name = playerModel.renderer.materials[i].name;
-				GetStrip(strip, player.type, player.customStripColor, player.customStripType);
+				SetStripTexture(strip, player.type, player.customStripColor, player.customStripType);
 				materials[i] = strip;
 				playerModel.renderer.materials = materials;
 				break;
@@ -147,12 +147,12 @@ public class StripManager : MonoBehaviour
 		}
 	}
 	
-	private void GetStrip(Material strip, Player.PlayerTypes playerType, bool home)
+	private void SetStripTexture(Material strip, Player.PlayerTypes playerType, bool home)
 	{
-		GetStrip(strip, playerType, home ? Team1Color : Team2Color, home ? Team1Type : Team2Type);
+		SetStripTexture(strip, playerType, home ? Team1Color : Team2Color, home ? Team1Type : Team2Type);
 	}
 	
-	private void GetStrip(Material strip, Player.PlayerTypes playerType, StripColor color, StripType type)
+	private void SetStripTexture(Material strip, Player.PlayerTypes playerType, StripColor color, StripType type)
 	{
 		string texturePath = string.Empty;
 		string teamColor = string.Empty;

@@ -132,8 +132,8 @@ public class GuiTablet : MonoBehaviour
             {
                 GUI.DrawTexture(new Rect(0, 21, sliderWidth + 50, 4), styleTimelineSliderGray);
 
-                float w = sliderValue * sliderWidth - (sliderValue * 3);
-                GUI.BeginGroup(new Rect(0, 21, w, 4));
+                float blueWidth = sliderValue * sliderWidth - (sliderValue * 3);
+                GUI.BeginGroup(new Rect(0, 21, blueWidth, 4));
                 {
                     GUI.DrawTexture(new Rect(0, 0, sliderWidth, 4), styleTimelineSliderBlue);
                 }
@@ -144,8 +144,8 @@ public class GuiTablet : MonoBehaviour
             }
             GUI.EndGroup();
 
-            TimeSpan t = TimeSpan.FromSeconds(ObjectManager.pitchManager.timeLineGoTo);
-            string time = string.Format("{0}:{1:D2}", t.Minutes, t.Seconds);
+            TimeSpan currentTime = TimeSpan.FromSeconds(ObjectManager.pitchManager.timeLineGoTo);
+            string time = string.Format("{0}:{1:D2}", currentTime.Minutes, currentTime.Seconds);
             GUI.Label(new Rect(windowWidth - 180, 20, 100, 100), time, styleTimelineTime);
 
             // playback speed

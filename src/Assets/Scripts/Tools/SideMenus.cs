@@ -109,15 +109,15 @@ public partial class GuiMain : MonoBehaviour {
 			focusedWindow = -1;
 		}
 		
-		int localLeft = 42;
-		int localWidth = 25;
+		int submenuTop = 42;
+		int itemHeight = 25;
 		
 		if(statusTextBoxMenuSelected == StateTextBoxMenuSelected.fillcolor) {
 			Array allMenuItems = Enum.GetValues(typeof(TextBoxDetails.StyleColors));
 			
-			Rect submenuRect = new Rect(fillLeft, localLeft + menuOffset, 97f, allMenuItems.Length * localWidth);
+			Rect submenuRect = new Rect(fillLeft, submenuTop + menuOffset, 97f, allMenuItems.Length * itemHeight);
 			mouseInSubMenu |= submenuRect.Contains(mousePosition);
-			submenuRect.y = localLeft;
+			submenuRect.y = submenuTop;
 			
 			GUI.BeginGroup(submenuRect);
 			GUILayout.BeginVertical();
@@ -135,9 +135,9 @@ public partial class GuiMain : MonoBehaviour {
 			GUI.EndGroup();
 		} else if(statusTextBoxMenuSelected == StateTextBoxMenuSelected.transparency) {
 			
-			Rect submenuRect = new Rect(transLeft, localLeft + menuOffset, 55f, 3 * localWidth);
+			Rect submenuRect = new Rect(transLeft, submenuTop + menuOffset, 55f, 3 * itemHeight);
 			mouseInSubMenu |= submenuRect.Contains(mousePosition);
-			submenuRect.y = localLeft;
+			submenuRect.y = submenuTop;
 			
 			GUI.BeginGroup(submenuRect);
 			GUILayout.BeginVertical();
@@ -161,9 +161,9 @@ public partial class GuiMain : MonoBehaviour {
 		
 			Array allMenuItems = Enum.GetValues(typeof(TextBoxDetails.StyleColors));
 			
-			Rect submenuRect = new Rect(textColorLeft, localLeft + menuOffset, 55f, allMenuItems.Length * localWidth);
+			Rect submenuRect = new Rect(textColorLeft, submenuTop + menuOffset, 55f, allMenuItems.Length * itemHeight);
 			mouseInSubMenu |= submenuRect.Contains(mousePosition);
-			submenuRect.y = localLeft;
+			submenuRect.y = submenuTop;
 			
 			GUI.BeginGroup(submenuRect);
 			GUILayout.BeginVertical();
@@ -182,9 +182,9 @@ public partial class GuiMain : MonoBehaviour {
 			GUI.EndGroup();
 		} else if(statusTextBoxMenuSelected == StateTextBoxMenuSelected.fontsize ) {
 		
-			Rect submenuRect = new Rect(fontSizeLeft + 60, localLeft + menuOffset, 55f, TextBoxDetails.FontSizes.Length * localWidth);
+			Rect submenuRect = new Rect(fontSizeLeft + 60, submenuTop + menuOffset, 55f, TextBoxDetails.FontSizes.Length * itemHeight);
 			mouseInSubMenu |= submenuRect.Contains(mousePosition);
-			submenuRect.y = localLeft;
+			submenuRect.y = submenuTop;
 			
 			GUI.BeginGroup(submenuRect);
 			GUILayout.BeginVertical();
@@ -417,9 +417,9 @@ public partial class GuiMain : MonoBehaviour {
 		GUI.EndGroup ();
 		
 		TimeSpan currentTime = TimeSpan.FromSeconds (ObjectManager.pitchManager.timeLineGoTo);
-		string s = String.Format("{0}:{1:D2}.{2:D1}", currentTime.Minutes, currentTime.Seconds, String.Format("{0:D3}", currentTime.Milliseconds)[0]);
+		string timeText = String.Format("{0}:{1:D2}.{2:D1}", currentTime.Minutes, currentTime.Seconds, String.Format("{0:D3}", currentTime.Milliseconds)[0]);
 		
-		GUI.Label (new Rect (488, 14, 100, 100), s, styleTimelineTime);
+		GUI.Label (new Rect (488, 14, 100, 100), timeText, styleTimelineTime);
 
 		// Extra playback buttons
 		tempContents.image = null;
